@@ -1,0 +1,11 @@
+namespace Bellavex.LogParser
+{
+    public interface IInvalidLineTracker
+    {
+        long InvalidLineCount { get; }
+
+        long Increment();
+
+        void Clear();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Bellavex.LogParser
+{
+    public interface ILogFile
+    {
+        ILines LogLines { get; }
+        bool FileLoaded { get; } 
+        string FileName { get; }        
+    }
+}

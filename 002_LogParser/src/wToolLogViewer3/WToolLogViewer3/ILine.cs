@@ -1,0 +1,13 @@
+using System;
+
+namespace Bellavex.LogParser
+{
+    public interface ILine
+    {
+        DateTime? LineDateTime(ILines logLines);
+        string ColumnValue(ILines logLines, int column, int maxInvalidLines, bool showWhitespace = false);
+        string FullLine { get; }
+        bool InvalidLine { get; }
+        void ProcessLine(ILines logLines);
+    }
+}
