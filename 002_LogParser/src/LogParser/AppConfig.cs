@@ -26,14 +26,14 @@ namespace Bellavex.LogParser
 
         public static string AppPreferencesFolder()
         {
-            return Environment.GetFolderPath(
-                Environment.SpecialFolder.LocalApplicationData) + @"\Gamut\LogViewer";
+            return Path.Combine(Environment.GetFolderPath(
+                Environment.SpecialFolder.LocalApplicationData), "Gamut", "LogViewer");
         }
         public static string AppPreferencesFile
         {
             get
             {
-                return AppPreferencesFolder() + @"\" + AppPreferencesFileName;
+                return Path.Combine(AppPreferencesFolder(), AppPreferencesFileName);
             }
         }
 

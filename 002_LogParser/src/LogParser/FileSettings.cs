@@ -12,7 +12,7 @@ namespace Bellavex.LogParser
 
         public static string GetSaveDirectoryRoot()
         {
-            var dirRoot = String.Format("{0}\\Bellavex\\LogViewer", Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
+            var dirRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Bellavex", "LogViewer");
             Directory.CreateDirectory(dirRoot);
             return dirRoot;
         }

@@ -135,7 +135,7 @@ namespace Bellavex.LogParser
       }
     }
 
-    public string ColumnValue(ILines logLines, int column, int maxInvalidLines, bool showWhitespace = false)
+    public string ColumnValue(ILines logLines, int column, int maxInvalidLines = -1, bool showWhitespace = false)
     {
       try
       {

@@ -113,6 +113,14 @@ namespace Bellavex.LogParser
             }
         }
 
+        public virtual void SetColumns(string fullLine, string[] columnData)
+        {
+        }
+
+        public virtual void UpdateParserDefinition(IParserDefinition parserDef)
+        {
+        }
+
         public ParserConverterColumn Add(ParserConverterColumn column)
         {
             Columns.Add(column);

@@ -1,5 +1,4 @@
 using System;
-using SnakeExt.XMLExt;
 
 namespace Bellavex.LogParser
 {
