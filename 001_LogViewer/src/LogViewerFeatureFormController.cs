@@ -182,6 +182,11 @@ namespace TelsaRio.UI
             Show();
         }
 
+        public BellavexTabPageForm CreateTabPageForm()
+        {
+            return _formsFactory.CreateForm(typeof(T).ToString());
+        }
+
         public void UpdateContents()
         {
             BellavexTabPageForm activeForm = ActiveForm();

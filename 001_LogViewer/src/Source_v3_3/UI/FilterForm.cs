@@ -33,8 +33,8 @@ namespace TelsaRio.UI
 
             // Add the and/or types
             DataGridViewComboBoxColumn tempAndOr = dataGridView1.Columns["AndOr"] as DataGridViewComboBoxColumn;
-            tempAndOr.Items.Add(FilterTypeString(Filter.AndOrTypes.AND)); _mapAndOr.Add(FilterTypeString(Filter.AndOrTypes.AND), Filter.AndOrTypes.AND);
-            tempAndOr.Items.Add(FilterTypeString(Filter.AndOrTypes.OR)); _mapAndOr.Add(FilterTypeString(Filter.AndOrTypes.OR), Filter.AndOrTypes.OR);
+            tempAndOr.Items.Add(FilterTypeString(Filter.AndOrTypes.And)); _mapAndOr.Add(FilterTypeString(Filter.AndOrTypes.And), Filter.AndOrTypes.And);
+            tempAndOr.Items.Add(FilterTypeString(Filter.AndOrTypes.Or)); _mapAndOr.Add(FilterTypeString(Filter.AndOrTypes.Or), Filter.AndOrTypes.Or);
 
             // Add the compare types
             DataGridViewComboBoxColumn tempCompare = dataGridView1.Columns["Compare"] as DataGridViewComboBoxColumn;
@@ -67,8 +67,8 @@ namespace TelsaRio.UI
             }
 
             AddDateFilters();
-            AddListFilters(Filter.AndOrTypes.AND);
-            AddListFilters(Filter.AndOrTypes.OR);
+            AddListFilters(Filter.AndOrTypes.And);
+            AddListFilters(Filter.AndOrTypes.Or);
         }
 
         private string ColumnString(int column)
@@ -119,11 +119,11 @@ namespace TelsaRio.UI
 
             switch (andOr)
             {
-                case Filter.AndOrTypes.AND:
+                case Filter.AndOrTypes.And:
                     ret = "And";
                     break;
 
-                case Filter.AndOrTypes.OR:
+                case Filter.AndOrTypes.Or:
                     ret = "Or";
                     break;
 

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 using System.Text;
-using TelsaRio.Library;
 using TelsaRio.Properties;
 using NLog;
 using Control = System.Windows.Forms.Control;
@@ -37,6 +36,11 @@ namespace TelsaRio.UI
         string _lastEncodingName;
 
         public delegate void DoGridUpdated(int iAction);
+
+        public enum GridUpdateAction
+        {
+            Parser = 0
+        }
 
         public LogFileGridCtrl(LogFileGridForm parent, IParserDefinition parserDef)
         {
@@ -705,9 +709,9 @@ namespace TelsaRio.UI
                         int iColIndex = _gridHitTest.ColumnIndex - ColOffsetFirstData;
                         switch (display[iColIndex].ColumnType)
                         {
-                            case ParserColumn.ColumnTypes.date:
-                            case ParserColumn.ColumnTypes.time:
-                            case ParserColumn.ColumnTypes.datetime:
+                            case ParserColumn.ColumnTypes.Date:
+                            case ParserColumn.ColumnTypes.Time:
+                            case ParserColumn.ColumnTypes.DateTime:
                                 dateCol = true;
                                 break;
                         }
@@ -1086,23 +1090,23 @@ namespace TelsaRio.UI
 
         private void tsmiEqual_Click(object sender, EventArgs e)
         {
-            ApplyHitTestFilter(Filter.CompareTypes.InstrEqual);
+            ApplyHitTestFilter(Filter.CompareTypes.Equal);
         }
 
 
         private void tsmiNotEqual_Click(object sender, EventArgs e)
         {
-            ApplyHitTestFilter(Filter.CompareTypes.InstrNotEqual);
+            ApplyHitTestFilter(Filter.CompareTypes.NotEqual);
         }
 
         private void tsmiContains_Click(object sender, EventArgs e)
         {
-            ApplyHitTestFilter(Filter.CompareTypes.InstrContains);
+            ApplyHitTestFilter(Filter.CompareTypes.Contains);
         }
 
         private void tsmiNotContains_Click(object sender, EventArgs e)
         {
-            ApplyHitTestFilter(Filter.CompareTypes.InstrNotContains);
+            ApplyHitTestFilter(Filter.CompareTypes.NotContains);
         }
 
         private void tsmiDateGreaterOrEqual_Click(object sender, EventArgs e)

@@ -1,10 +1,11 @@
 using Bellavex.LogParser;
+using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace TelsaRio.UI
 {
-	public class SeverityButtonStateManager
+	public class SeverityButtonStateManager : IEnumerable
 	{
 		private Dictionary<SeverityFilter.SeverityTypes, ToolStripButton> _buttons;
 
@@ -31,7 +32,7 @@ namespace TelsaRio.UI
 
 				if (fs != null)
 				{
-					if (fs.Column == form.LogFile.LogLines.ParserDef.SeverityColumn && fs.Compare == Filter.CompareTypes.Equals && fs.AndOr == Filter.AndOrTypes.And)
+					if (fs.Column == form.LogFile.LogLines.ParserDef.SeverityColumn && fs.Compare == Filter.CompareTypes.NotContains && fs.AndOr == Filter.AndOrTypes.And)
 						SetCheckState(fs.Value);
 				}
 			}
@@ -40,6 +41,11 @@ namespace TelsaRio.UI
 		public void Add(SeverityFilter.SeverityTypes severityType, ToolStripButton toolstripbutton)
 		{
 			_buttons.Add(severityType, toolstripbutton);
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return _buttons.GetEnumerator();
 		}
 
 		public void EnableButtons(bool enabled)

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using Bellavex.LogFileChart;
 using Bellavex.LogParser;
-using TelsaRio.CommonDialogs;
 using TelsaRio.Properties;
-using TelsaRio.UI.FeatureForms;
 using NLog;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 

@@ -241,7 +241,7 @@ namespace TelsaRio.UI
             else if (dlgRes == DialogResult.No)
             {
                 parserDefBeingEdited = new ParserDefinition();
-                parserDefBeingEdited.SetParser(ParserDefinition.ParserTypes.DataRowsWithIdentifierAtTheBeginningOfTheRow, "", true);
+                parserDefBeingEdited.SetParser(ParserDefinition.ParserTypes.Separator, "", true);
                 ParserWizard wizard = new ParserWizard(this, parserDefBeingEdited);
                 if (wizard.ShowDialog() != DialogResult.OK)
                 {

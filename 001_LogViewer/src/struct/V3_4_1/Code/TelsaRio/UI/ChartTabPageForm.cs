@@ -26,7 +26,7 @@ namespace TelsaRio.UI
         private void SetLogChartControl()
         {
             LogFileGridForm logFileGrid = Program.AppForm.ActiveLogFileGridForm;
-            SetUserControl(logFileGrid?.LogChartControl);
+            SetUserControl(logFileGrid?.LogChartControl?.UserControl);
         }
 
         public override void UpdateUserControl(bool activatingTab)

@@ -1,0 +1,111 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Bellavex.LogParser;
+
+namespace TelsaRio.UI
+{
+    /// <summary>
+    /// The Basic version's layout of the main form: log files in tab pages of the top tab control, the feature forms
+    /// (line properties, chart, find) in the bottom tab control.
+    /// </summary>
+    public class LogViewerFormPanelBasic : ILogViewerFormPanel
+    {
+        private readonly LogViewerForm _form;
+        private readonly BellavexTabControl _tabControlTop;
+        private readonly SplitContainer _splitContainer;
+        private BellavexTabPage _overviewTabPage;
+
+        public LogViewerFormPanelBasic(LogViewerForm form, BellavexTabControl tabControlTop, BellavexTabControl tabControlBottom, SplitContainer splitContainer)
+        {
+            _form = form;
+            _tabControlTop = tabControlTop;
+            _splitContainer = splitContainer;
+
+            FeatureFormsManager = Program.Factory.CreateFeatureFormsManager(tabControlBottom);
+            var formsFactory = Program.Factory.CreateFeatureFormsFactory(FeatureFormsManager);
+            FeatureFormsManager.Add(LogViewerFeatureFormsManager.LineProperties,
+                Program.Factory.CreateFeatureFormController<LinePropertiesTabPageForm>(form, splitContainer, tabControlBottom, formsFactory, FeatureFormsManager));
+            FeatureFormsManager.Add(LogViewerFeatureFormsManager.Chart,
+                Program.Factory.CreateFeatureFormController<ChartTabPageForm>(form, splitContainer, tabControlBottom, formsFactory, FeatureFormsManager));
+            FeatureFormsManager.Add(LogViewerFeatureFormsManager.Find,
+                Program.Factory.CreateFeatureFormController<FindTabPageForm>(form, splitContainer, tabControlBottom, formsFactory, FeatureFormsManager));
+
+            // a closed log file's tab page is disposed, which closes its form
+            _tabControlTop.ControlRemoved += (sender, e) => e.Control.Dispose();
+        }
+
+        public LogViewerFeatureFormsManager FeatureFormsManager { get; private set; }
+
+        public void AddLogFile(LogFileGridForm gridForm)
+        {
+            var tabPage = new BellavexTabPage(gridForm, BellavexTabPage.ImageType.LogViewer, gridForm.Text);
+            gridForm.TabPage = tabPage;
+            _tabControlTop.TabPages.Add(tabPage);
+            _tabControlTop.SelectedTab = tabPage;
+        }
+
+        public OverviewTabPageForm CreateOverviewForm()
+        {
+            return new OverviewTabPageForm();
+        }
+
+        public void DisplayOverviewForm()
+        {
+            if (_overviewTabPage == null || _overviewTabPage.IsDisposed)
+            {
+                _overviewTabPage = new BellavexTabPage(CreateOverviewForm(), BellavexTabPage.ImageType.LogViewer, "Overview");
+                _tabControlTop.TabPages.Add(_overviewTabPage);
+            }
+            _tabControlTop.SelectedTab = _overviewTabPage;
+        }
+
+        private List<LogFileGridForm> GridForms
+        {
+            get
+            {
+                return _tabControlTop.TabPages.OfType<BellavexTabPage>()
+                    .Select(page => page.Form as LogFileGridForm).Where(form => form != null).ToList();
+            }
+        }
+
+        public void LoopOverEveryGridForm(LogViewerForm.LogViewerGridFormInvoker method)
+        {
+            foreach (var gridForm in GridForms)
+            {
+                method(gridForm);
+            }
+        }
+
+        public int OpenDocumentCount
+        {
+            get { return GridForms.Count; }
+        }
+
+        public void Load()
+        {
+            _splitContainer.Panel2Collapsed = true;
+            FeatureFormsManager.ShowSavedTabPages();
+            if (AppConfig.Instance.AppPreferencesConfig.SplitterDistance > 0)
+            {
+                _splitContainer.SplitterDistance = AppConfig.Instance.AppPreferencesConfig.SplitterDistance;
+            }
+        }
+
+        public void Resize()
+        {
+        }
+
+        public void SavePreferences()
+        {
+            FeatureFormsManager.SavePreferences();
+            AppConfig.Instance.AppPreferencesConfig.SplitterDistance = _splitContainer.SplitterDistance;
+        }
+
+        public LogFileGridForm ThreadSafeActiveLogFileGridForm()
+        {
+            var tabPage = _tabControlTop.SelectedTab as BellavexTabPage;
+            return tabPage == null ? null : tabPage.Form as LogFileGridForm;
+        }
+    }
+}

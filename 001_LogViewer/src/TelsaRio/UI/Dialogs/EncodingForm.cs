@@ -1,0 +1,6 @@
+namespace TelsaRio.UI
+{
+    public class EncodingForm : BellavexForm
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Bellavex.LogParser;
+
+namespace TelsaRio.UI
+{
+    public class ManageFiltersForm : BellavexForm
+    {
+        public ManageFiltersForm(LogFile logFile)
+        {
+        }
+    }
+}
