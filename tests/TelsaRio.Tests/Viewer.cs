@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Bellavex.LogParser;
+using TelsaRio.UI;
+using Xunit;
+
+namespace TelsaRio.Tests
+{
+    /// <summary>
+    /// The running viewer as Program.Main joins it, driven the way a user does: menu items, buttons, dialogs.
+    /// </summary>
+    sealed class Viewer : IDisposable
+    {
+        public LogViewerForm Form { get; }
+
+        public Viewer(params string[] files)
+        {
+            Program.Factory = new LogViewerObjectFactory();
+            Form = new LogViewerForm(files);
+            Form.Show();
+            Pump();
+        }
+
+        /// <summary>Pumps the message loop (and so the grid's timer) until the condition holds.</summary>
+        public static void WaitFor(Func<bool> condition, string what = "condition")
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.ElapsedMilliseconds < 15000, "timed out waiting for " + what);
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        public static void Pump(int milliseconds = 300)
+        {
+            var watch = Stopwatch.StartNew();
+            WaitFor(() => watch.ElapsedMilliseconds > milliseconds);
+        }
+
+        /// <summary>A private field of a form or control, such as a context menu's item.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            for (var type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        public static IEnumerable<Control> Controls(Control root)
+        {
+            foreach (Control child in root.Controls)
+            {
+                yield return child;
+                foreach (var grandChild in Controls(child))
+                {
+                    yield return grandChild;
+                }
+            }
+        }
+
+        static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+                var dropDown = item as ToolStripDropDownItem;
+                if (dropDown != null)
+                {
+                    foreach (var child in Items(dropDown.DropDownItems))
+                    {
+                        yield return child;
+                    }
+                }
+            }
+        }
+
+        /// <summary>A menu item or toolbar button of the main window, by its Name.</summary>
+        public ToolStripItem Item(string name)
+        {
+            return Controls(Form).OfType<ToolStrip>().SelectMany(strip => Items(strip.Items)).Single(item => item.Name == name);
+        }
+
+        public void Click(string name)
+        {
+            var item = Item(name);
+            Assert.True(item.Enabled, name + " is disabled");
+            item.PerformClick();
+            Pump(100);
+        }
+
+        public BellavexTabControl TopTabs => Field<BellavexTabControl>(Form, "bellavexTabControlTop");
+
+        public BellavexTabControl BottomTabs => Field<BellavexTabControl>(Form, "bellavexTabControlBottom");
+
+        public LogFileGridForm Active => Form.ActiveLogFileGridForm;
+
+        public List<LogFileGridForm> GridForms
+        {
+            get
+            {
+                var forms = new List<LogFileGridForm>();
+                Form.LoopOverEveryGridForm(forms.Add);
+                return forms;
+            }
+        }
+
+        /// <summary>Waits until the active file's grid shows the number of rows.</summary>
+        public LogFileGridForm WaitForRows(int rows, LogFileGridForm gridForm = null)
+        {
+            gridForm = gridForm ?? Active;
+            WaitFor(() => gridForm.GridCtrl.DataGridView != null && gridForm.GridCtrl.DataGridView.RowCount == rows, rows + " rows");
+            return gridForm;
+        }
+
+        public string StatusText => Field<StatusStrip>(Form, "statusStrip").Items[0].Text;
+
+        /// <summary>Runs the action on the dialog that opens next, from the message loop that shows it.</summary>
+        public static void OnDialog<T>(Action<T> action) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
+                if (dialog != null)
+                {
+                    timer.Stop();
+                    timer.Dispose();
+                    action(dialog);
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>The text of a message box (Mono's MessageBox draws it: it keeps the text in a field).</summary>
+        public static string MessageText(Form messageBox) => Field<string>(messageBox, "msgbox_text");
+
+        /// <summary>Closes the window as File > Exit does: settings and window position are written.</summary>
+        public void Dispose()
+        {
+            if (!Form.IsDisposed)
+            {
+                Form.Close();
+                Form.Dispose();
+            }
+            Pump(100);
+        }
+    }
+}

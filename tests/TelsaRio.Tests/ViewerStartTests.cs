@@ -1,0 +1,68 @@
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Bellavex.LogParser;
+using TelsaRio.UI;
+using Xunit;
+
+namespace TelsaRio.Tests
+{
+    public class ViewerStartTests
+    {
+        [Fact]
+        public void StartsWithNoFileOnTheOverviewPage()
+        {
+            using (var viewer = new Viewer())
+            {
+                Assert.Equal("TelsaRio© Basic", viewer.Form.Text);
+                Assert.True(viewer.Item("tsmiFile").Visible);
+                Assert.Equal("Overview", viewer.TopTabs.SelectedTab.Text);
+                Assert.Empty(viewer.GridForms);
+                Assert.False(viewer.Item("tsmiFileClose").Enabled);
+            }
+        }
+
+        [Fact]
+        public void StartsWithFilesOnTheCommandLine()
+        {
+            var first = TestFiles.Write(TestFiles.NLogLines);
+            var second = TestFiles.Write("one", "two", "three");
+            AppConfig.Instance.ParserDefinitions.SetParserDefinition(TestFiles.NLogParser(), true);
+            try
+            {
+                using (var viewer = new Viewer(first, second))
+                {
+                    Assert.Equal(2, viewer.GridForms.Count);
+                    var grid = viewer.WaitForRows(5, viewer.GridForms[0]).GridCtrl;
+                    viewer.WaitForRows(3, viewer.GridForms[1]);
+                    var view = grid.DataGridView;
+                    var headers = view.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText).ToList();
+                    Assert.Equal(new[] { "", "Line", "", "Delta", "longdate", "level", "logger", "message" }, headers);
+                    Assert.Equal("2", view.Rows[1].Cells["Line"].FormattedValue);
+                    Assert.Equal("01.5000", view.Rows[1].Cells["Delta"].FormattedValue);
+                    Assert.Equal("App.Disk", view.Rows[1].Cells[grid.ColOffsetFirstData + 2].FormattedValue);
+                    Assert.IsAssignableFrom<Image>(view.Rows[1].Cells[2].FormattedValue);
+                    Assert.Equal("test.log", viewer.TopTabs.TabPages[0].Text);
+                }
+            }
+            finally
+            {
+                AppConfig.Instance.ParserDefinitions.RemoveAllParserDefinitions();
+                AppConfig.Instance.ParserDefinitions.DefaultParserName = string.Empty;
+            }
+
+            string message = null;
+            Viewer.OnDialog<Form>(dialog =>
+            {
+                message = Viewer.MessageText(dialog);
+                dialog.Close();
+            });
+            using (var viewer = new Viewer("/no/such/file.log"))
+            {
+                Assert.Equal("Unable to open file '/no/such/file.log' because it doesn't exist.", message);
+                Assert.Empty(viewer.GridForms);
+            }
+        }
+    }
+}
