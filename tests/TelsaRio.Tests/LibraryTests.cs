@@ -146,6 +146,7 @@ namespace TelsaRio.Tests
             filters.Add(new FilterString(1, "ERROR", Filter.CompareTypes.Equal, Filter.AndOrTypes.And, true));
             config.FilterSets.SetFilterSet(filters);
             config.AppPreferencesConfig.FilesMRUList.AddItem("/tmp/a.log");
+            config.AppPreferencesConfig.OpenFileList.Clear();
             config.AppPreferencesConfig.OpenFileList.Add("/tmp/b.log");
             config.AppPreferencesConfig.DisplayLineNumbers = false;
             config.XmlWrite();

@@ -104,7 +104,9 @@ namespace TelsaRio.UI
 
         public LogFileGridForm ThreadSafeActiveLogFileGridForm()
         {
-            var tabPage = _tabControlTop.SelectedTab as BellavexTabPage;
+            // by index: while a tab page is being removed, Mono's SelectedTab can point past the last page
+            int index = _tabControlTop.SelectedIndex;
+            var tabPage = index >= 0 && index < _tabControlTop.TabPages.Count ? _tabControlTop.TabPages[index] as BellavexTabPage : null;
             return tabPage == null ? null : tabPage.Form as LogFileGridForm;
         }
     }

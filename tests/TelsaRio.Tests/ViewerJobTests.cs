@@ -1,0 +1,198 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Bellavex.LogParser;
+using Microsoft.Win32;
+using TelsaRio.UI;
+using Xunit;
+
+namespace TelsaRio.Tests
+{
+    public class ViewerJobTests
+    {
+        static void RightClickCell(LogFileGridForm gridForm, int row, int column)
+        {
+            var view = gridForm.GridCtrl.DataGridView;
+            var cell = view.GetCellDisplayRectangle(column, row, false);
+            typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0) });
+            Viewer.Pump(100);
+        }
+
+        static void ClickGridMenu(LogFileGridForm gridForm, string name)
+        {
+            Viewer.Field<ToolStripMenuItem>(gridForm.GridCtrl, name).PerformClick();
+            Viewer.Pump(100);
+        }
+
+        [Fact]
+        public void ClosesFilesAndExitSavesThemForTheNextStart()
+        {
+            var files = Enumerable.Range(0, 4).Select(i => TestFiles.Write("line " + i)).ToArray();
+            using (var viewer = new Viewer(files))
+            {
+                viewer.Click("tsmiFileClose");
+                Assert.Equal(3, viewer.GridForms.Count);
+                viewer.TopTabs.SelectedIndex = 1;
+                viewer.Click("tsmiWindowCloseAllButThis");
+                Assert.Equal(new[] { files[1] }, viewer.GridForms.Select(f => f.LogFile.FileName));
+                viewer.Click("tsmiWindowCloseAll");
+                Assert.Empty(viewer.GridForms);
+            }
+
+            AppConfig.Instance.AppPreferencesConfig.OpenLastFileOnStartup = true;
+            try
+            {
+                using (var viewer = new Viewer(files[0], files[1]))
+                {
+                    viewer.WaitForRows(1);
+                    RightClickCell(viewer.Active, 0, viewer.Active.GridCtrl.ColOffsetFirstData);
+                    ClickGridMenu(viewer.Active, "tsmiCloseAllButThis");
+                    Assert.Single(viewer.GridForms);
+                    viewer.Form.Location = new System.Drawing.Point(40, 30);
+                    viewer.Click("tsmiFileExit");
+                    Assert.True(viewer.Form.IsDisposed);
+                }
+
+                AppConfig.ResetForUnitTestingOnly();
+                Assert.Equal(new object[] { files[1] }, AppConfig.Instance.AppPreferencesConfig.OpenFileList.ToArray());
+                Assert.Equal(40, new BellavexRegistry(Registry.CurrentUser).GetInt(@"Software\Bellavex\FormSettings\LogViewerForm\Left"));
+                using (var viewer = new Viewer())
+                {
+                    Assert.Equal(new[] { files[1] }, viewer.GridForms.Select(f => f.LogFile.FileName));
+                    Assert.Equal(40, viewer.Form.Left);
+                }
+            }
+            finally
+            {
+                AppConfig.Instance.AppPreferencesConfig.OpenLastFileOnStartup = false;
+                AppConfig.Instance.XmlWrite();
+            }
+        }
+
+        [Fact]
+        public void RefreshAndTailShowAppendedLines()
+        {
+            var path = TestFiles.Write("one", "two");
+            using (var viewer = new Viewer(path))
+            {
+                viewer.WaitForRows(2);
+                File.AppendAllText(path, "three\n");
+                Viewer.Pump(600);
+                Assert.Equal(2, viewer.Active.GridCtrl.DataGridView.RowCount);
+                viewer.Click("tsmiViewRefresh");
+                viewer.WaitForRows(3);
+
+                viewer.Click("tsbTailDisabled");
+                Assert.True(AppConfig.Instance.AppPreferencesConfig.FileMonitoringEnabled);
+                Assert.True(viewer.Item("tsbTail").Visible);
+                viewer.Click("tsmiViewTailAutoscrollDisabled");
+                File.AppendAllText(path, "four\nfive\n");
+                var grid = viewer.WaitForRows(5).GridCtrl;
+                Viewer.WaitFor(() => grid.Selection.SelectedRows.Count == 1 && grid.Selection.SelectedRows[0].Index == 4, "autoscroll");
+
+                viewer.Click("tsmiViewTailAutoscroll");
+                viewer.Click("tsbTail");
+                Assert.False(AppConfig.Instance.AppPreferencesConfig.FileMonitoringEnabled);
+                File.AppendAllText(path, "six\n");
+                Viewer.Pump(600);
+                Assert.Equal(5, grid.DataGridView.RowCount);
+            }
+        }
+
+        [Fact]
+        public void BookmarksToggleStepAndClear()
+        {
+            using (var viewer = new Viewer(TestFiles.Write(TestFiles.NLogLines)))
+            {
+                var grid = viewer.WaitForRows(5).GridCtrl;
+                Assert.False(viewer.Item("tsmiBookmarkNext").Enabled);
+                grid.Selection.SelectRowAndScrollIntoView(1);
+                viewer.Click("tsmiBookmarkToggle");
+                grid.Selection.SelectRowAndScrollIntoView(3);
+                viewer.Click("tsbBookmarkToggle");
+                Assert.True(grid.LogFile.LogLines.Bookmarks.Bookmarked(3));
+                viewer.Click("tsmiBookmarkPrevious");
+                Assert.Equal(1, grid.Selection.SelectedRows[0].Index);
+                viewer.Click("tsbBookmarkNext");
+                Assert.Equal(3, grid.Selection.SelectedRows[0].Index);
+                viewer.Click("tsmiBookmarkToggle");
+                Assert.Equal(1, grid.LogFile.LogLines.Bookmarks.Count);
+                viewer.Click("tsmiBookmarksClearAll");
+                Assert.Equal(0, grid.LogFile.LogLines.Bookmarks.Count);
+                Assert.False(viewer.Item("tsbBookmarkPrevious").Enabled);
+            }
+        }
+
+        [Fact]
+        public void CopiesLinesAndColumnsTogglesViewsAndSynchronizesFiles()
+        {
+            var other = TestFiles.Write("2024-01-02 09:00:00.0000|INFO|B|early",
+                                        "2024-01-02 10:00:02.0000|INFO|B|near",
+                                        "2024-01-02 11:00:00.0000|INFO|B|late");
+            AppConfig.Instance.ParserDefinitions.SetParserDefinition(TestFiles.NLogParser(), true);
+            try
+            {
+                using (var viewer = new Viewer(other, TestFiles.Write(TestFiles.NLogLines)))
+                {
+                    var otherForm = viewer.WaitForRows(3, viewer.GridForms[0]);
+                    var gridForm = viewer.WaitForRows(5, viewer.GridForms[1]);
+                    var grid = gridForm.GridCtrl;
+
+                    RightClickCell(gridForm, 1, grid.ColOffsetFirstData + 2);
+                    ClickGridMenu(gridForm, "tsmiCopy");
+                    Assert.Equal(TestFiles.NLogLines[1], Clipboard.GetText());
+                    ClickGridMenu(gridForm, "tsmiCopyColumns");
+                    Assert.Equal("App.Disk", Clipboard.GetText());
+
+                    grid.Selection.SelectRowAndScrollIntoView(2);
+                    grid.DataGridView.FirstDisplayedScrollingRowIndex = 0;
+                    viewer.Click("tsmiViewSelection");
+                    Assert.Equal(2, grid.DataGridView.FirstDisplayedScrollingRowIndex);
+
+                    viewer.Click("tsmiMultiFileSyncViews");
+                    Assert.Equal(2, otherForm.GridCtrl.Selection.SelectedRows[0].Index);
+
+                    viewer.Click("tsmiViewToolbar");
+                    Assert.False(Viewer.Field<ToolStrip>(viewer.Form, "toolStripMain").Visible);
+                    viewer.Click("tsmiViewStatusBar");
+                    Assert.False(Viewer.Field<StatusStrip>(viewer.Form, "statusStrip").Visible);
+                    viewer.Click("tsmiViewGridTooltipProperties");
+                    Assert.Equal(((ToolStripMenuItem)viewer.Item("tsmiViewGridTooltipProperties")).Checked, grid.DataGridView.ShowCellToolTips);
+                    Assert.Equal(grid.DataGridView.ShowCellToolTips, AppConfig.Instance.AppPreferencesConfig.DisplayGridToolstripPopups);
+                    viewer.Click("tsmiViewGridTooltipProperties");
+                }
+            }
+            finally
+            {
+                AppConfig.Instance.ParserDefinitions.RemoveAllParserDefinitions();
+                AppConfig.Instance.ParserDefinitions.DefaultParserName = string.Empty;
+            }
+        }
+
+        [Fact]
+        public void BasicVersionGatesShowTheirMessage()
+        {
+            using (var viewer = new Viewer(TestFiles.Write("a", "b")))
+            {
+                var view = viewer.WaitForRows(2).GridCtrl.DataGridView;
+                typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(view, new object[] { new DataGridViewCellMouseEventArgs(4, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+                Assert.Equal("Column Sorting is not available in this version. Upgrade today to enable this feature.", viewer.StatusText);
+
+                var print = viewer.Item("tsbFilePrint");
+                Assert.False(print.Enabled);
+                Assert.EndsWith(" - upgrade required", print.ToolTipText);
+                ((ToolStripMenuItem)viewer.Item("tsmiView")).ShowDropDown();
+                Assert.False(viewer.Item("tsmiViewChart").Enabled);
+                ((ToolStripMenuItem)viewer.Item("tsmiView")).HideDropDown();
+
+                viewer.Form.FeatureFormsManager[LogViewerFeatureFormsManager.Chart].Show();
+                var chart = viewer.BottomTabs.SelectedTab;
+                Assert.Equal("Chart", chart.Text);
+                Assert.Contains(Viewer.Controls(chart), c => c.Text == "Charting is not available in this version. Upgrade today to enable this feature.");
+            }
+        }
+    }
+}
