@@ -38,6 +38,22 @@ namespace TelsaRio.Tests
             return def;
         }
 
+        /// <summary>Makes the NLog test parser the default one, as a user does in the parsers dialog, until disposed.</summary>
+        public static IDisposable DefaultNLogParser()
+        {
+            AppConfig.Instance.ParserDefinitions.SetParserDefinition(NLogParser(), true);
+            return new DefaultParserReset();
+        }
+
+        sealed class DefaultParserReset : IDisposable
+        {
+            public void Dispose()
+            {
+                AppConfig.Instance.ParserDefinitions.RemoveAllParserDefinitions();
+                AppConfig.Instance.ParserDefinitions.DefaultParserName = string.Empty;
+            }
+        }
+
         public static LogFile Load(string path, IParserDefinition def)
         {
             var loaded = new ManualResetEventSlim();

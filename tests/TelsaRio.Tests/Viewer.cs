@@ -70,6 +70,12 @@ namespace TelsaRio.Tests
             }
         }
 
+        /// <summary>A button of a dialog, by its Name.</summary>
+        public static Button Button(Control dialog, string name)
+        {
+            return Controls(dialog).OfType<Button>().Single(button => button.Name == name);
+        }
+
         static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
         {
             foreach (ToolStripItem item in items)
@@ -125,6 +131,23 @@ namespace TelsaRio.Tests
         }
 
         public string StatusText => Field<StatusStrip>(Form, "statusStrip").Items[0].Text;
+
+        /// <summary>A right click on a cell of the grid, which opens the grid's menu on it.</summary>
+        public static void RightClickCell(LogFileGridForm gridForm, int row, int column)
+        {
+            var view = gridForm.GridCtrl.DataGridView;
+            var cell = view.GetCellDisplayRectangle(column, row, false);
+            typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0) });
+            Viewer.Pump(100);
+        }
+
+        /// <summary>Clicks an item of the grid's menu.</summary>
+        public static void ClickGridMenu(LogFileGridForm gridForm, string name)
+        {
+            Viewer.Field<ToolStripMenuItem>(gridForm.GridCtrl, name).PerformClick();
+            Viewer.Pump(100);
+        }
 
         /// <summary>Runs the action on the dialog that opens next, from the message loop that shows it.</summary>
         public static void OnDialog<T>(Action<T> action) where T : Form

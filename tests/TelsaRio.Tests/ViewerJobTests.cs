@@ -11,21 +11,6 @@ namespace TelsaRio.Tests
 {
     public class ViewerJobTests
     {
-        static void RightClickCell(LogFileGridForm gridForm, int row, int column)
-        {
-            var view = gridForm.GridCtrl.DataGridView;
-            var cell = view.GetCellDisplayRectangle(column, row, false);
-            typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0) });
-            Viewer.Pump(100);
-        }
-
-        static void ClickGridMenu(LogFileGridForm gridForm, string name)
-        {
-            Viewer.Field<ToolStripMenuItem>(gridForm.GridCtrl, name).PerformClick();
-            Viewer.Pump(100);
-        }
-
         [Fact]
         public void ClosesFilesAndExitSavesThemForTheNextStart()
         {
@@ -47,8 +32,8 @@ namespace TelsaRio.Tests
                 using (var viewer = new Viewer(files[0], files[1]))
                 {
                     viewer.WaitForRows(1);
-                    RightClickCell(viewer.Active, 0, viewer.Active.GridCtrl.ColOffsetFirstData);
-                    ClickGridMenu(viewer.Active, "tsmiCloseAllButThis");
+                    Viewer.RightClickCell(viewer.Active, 0, viewer.Active.GridCtrl.ColOffsetFirstData);
+                    Viewer.ClickGridMenu(viewer.Active, "tsmiCloseAllButThis");
                     Assert.Single(viewer.GridForms);
                     viewer.Form.Location = new System.Drawing.Point(40, 30);
                     viewer.Click("tsmiFileExit");
@@ -131,8 +116,7 @@ namespace TelsaRio.Tests
             var other = TestFiles.Write("2024-01-02 09:00:00.0000|INFO|B|early",
                                         "2024-01-02 10:00:02.0000|INFO|B|near",
                                         "2024-01-02 11:00:00.0000|INFO|B|late");
-            AppConfig.Instance.ParserDefinitions.SetParserDefinition(TestFiles.NLogParser(), true);
-            try
+            using (TestFiles.DefaultNLogParser())
             {
                 using (var viewer = new Viewer(other, TestFiles.Write(TestFiles.NLogLines)))
                 {
@@ -140,10 +124,10 @@ namespace TelsaRio.Tests
                     var gridForm = viewer.WaitForRows(5, viewer.GridForms[1]);
                     var grid = gridForm.GridCtrl;
 
-                    RightClickCell(gridForm, 1, grid.ColOffsetFirstData + 2);
-                    ClickGridMenu(gridForm, "tsmiCopy");
+                    Viewer.RightClickCell(gridForm, 1, grid.ColOffsetFirstData + 2);
+                    Viewer.ClickGridMenu(gridForm, "tsmiCopy");
                     Assert.Equal(TestFiles.NLogLines[1], Clipboard.GetText());
-                    ClickGridMenu(gridForm, "tsmiCopyColumns");
+                    Viewer.ClickGridMenu(gridForm, "tsmiCopyColumns");
                     Assert.Equal("App.Disk", Clipboard.GetText());
 
                     grid.Selection.SelectRowAndScrollIntoView(2);
@@ -163,11 +147,6 @@ namespace TelsaRio.Tests
                     Assert.Equal(grid.DataGridView.ShowCellToolTips, AppConfig.Instance.AppPreferencesConfig.DisplayGridToolstripPopups);
                     viewer.Click("tsmiViewGridTooltipProperties");
                 }
-            }
-            finally
-            {
-                AppConfig.Instance.ParserDefinitions.RemoveAllParserDefinitions();
-                AppConfig.Instance.ParserDefinitions.DefaultParserName = string.Empty;
             }
         }
 

@@ -28,8 +28,7 @@ namespace TelsaRio.Tests
         {
             var first = TestFiles.Write(TestFiles.NLogLines);
             var second = TestFiles.Write("one", "two", "three");
-            AppConfig.Instance.ParserDefinitions.SetParserDefinition(TestFiles.NLogParser(), true);
-            try
+            using (TestFiles.DefaultNLogParser())
             {
                 using (var viewer = new Viewer(first, second))
                 {
@@ -45,11 +44,6 @@ namespace TelsaRio.Tests
                     Assert.IsAssignableFrom<Image>(view.Rows[1].Cells[2].FormattedValue);
                     Assert.Equal("test.log", viewer.TopTabs.TabPages[0].Text);
                 }
-            }
-            finally
-            {
-                AppConfig.Instance.ParserDefinitions.RemoveAllParserDefinitions();
-                AppConfig.Instance.ParserDefinitions.DefaultParserName = string.Empty;
             }
 
             string message = null;
