@@ -20,6 +20,9 @@ namespace TelsaRio.UI
             Control c = this.findInFilesTabUserControl1 as Control;
             c.Dock = DockStyle.Fill;
             tabPageFindInFiles.Controls.Add(c);
+
+            checkBoxSearchUp.CheckedChanged += (sender, e) => _findData.SearchUp = checkBoxSearchUp.Checked;
+            checkBoxMatchCase.CheckedChanged += (sender, e) => _findData.MatchCase = checkBoxMatchCase.Checked;
         }
 
         private ILogViewerFeatureFormController TabPageFormManager
@@ -65,6 +68,8 @@ namespace TelsaRio.UI
             _findData = _findDataItemManager.DefaultItem();
             findTabUserControl1.Data = _findData;
             findInFilesTabUserControl1.Data = _findData;
+            checkBoxSearchUp.Checked = _findData.SearchUp;
+            checkBoxMatchCase.Checked = _findData.MatchCase;
             tabControl1.SelectedIndex = _findData.SelectedFindTab;
         }
 

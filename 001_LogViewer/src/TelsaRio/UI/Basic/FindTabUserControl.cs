@@ -13,6 +13,12 @@ namespace TelsaRio.UI
 
         public FindTabUserControl()
         {
+            var buttonFindNext = new Button { Name = "buttonFindNext", Text = "Find &Next", Location = new System.Drawing.Point(3, 50), Width = 100 };
+            var buttonFindPrevious = new Button { Name = "buttonFindPrevious", Text = "Find Pre&vious", Location = new System.Drawing.Point(109, 50), Width = 100 };
+            buttonFindNext.Click += (sender, e) => Program.AppForm.FeatureFormsManager.FindFormUserControl.FindNext(true);
+            buttonFindPrevious.Click += (sender, e) => Program.AppForm.FeatureFormsManager.FindFormUserControl.FindNext(false);
+            Controls.Add(buttonFindNext);
+            Controls.Add(buttonFindPrevious);
             Controls.Add(_labelStatus);
             Controls.Add(_textBoxFind);
             _textBoxFind.TextChanged += (sender, e) => _data.FindText = _textBoxFind.Text;

@@ -32,7 +32,7 @@ namespace TelsaRio.UI
             statusStrip.Items[2].Text = lines == null ? string.Empty : "Shown: " + lines.RowCountFiltered;
             statusStrip.Items[3].Text = selectedRows == null || selectedRows.Count == 0
                 ? string.Empty
-                : "Line: " + lines.GetLineNumberOfRow(selectedRows[0].Index);
+                : "Line: " + (lines.GetLineNumberOfRow(selectedRows[0].Index) + 1);
             statusStrip.Items[4].Text = "Tail: " + (AppConfig.Instance.AppPreferencesConfig.FileMonitoringEnabled ? "On" : "Off");
         }
     }

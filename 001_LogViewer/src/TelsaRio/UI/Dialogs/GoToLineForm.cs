@@ -22,7 +22,7 @@ namespace TelsaRio.UI
             _lineNumber.Maximum = Math.Max(1, lines.RowCount);
             if (gridForm.GridCtrl.Selection.SelectedRows.Count > 0)
             {
-                _lineNumber.Value = Math.Max(1, lines.GetLineNumberOfRow(gridForm.GridCtrl.Selection.SelectedRows[0].Index));
+                _lineNumber.Value = Math.Max(1, lines.GetLineNumberOfRow(gridForm.GridCtrl.Selection.SelectedRows[0].Index) + 1);
             }
             var buttonOK = new Button { Name = "buttonOK", Text = "OK", Location = new System.Drawing.Point(92, 65) };
             var buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(173, 65) };
@@ -37,7 +37,8 @@ namespace TelsaRio.UI
 
         private void ButtonOK_Click(object sender, EventArgs e)
         {
-            int row = _gridForm.LogFile.LogLines.GetRowIndexOfLine((int)_lineNumber.Value);
+            // the grid numbers lines from 1, the library from 0
+            int row = _gridForm.LogFile.LogLines.GetRowIndexOfLine((int)_lineNumber.Value - 1);
             if (row != -1)
             {
                 _gridForm.GridCtrl.Selection.SelectRowAndScrollIntoView(row);

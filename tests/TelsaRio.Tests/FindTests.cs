@@ -1,0 +1,113 @@
+using System.Linq;
+using System.Windows.Forms;
+using Bellavex.LogParser;
+using TelsaRio.UI;
+using Xunit;
+
+namespace TelsaRio.Tests
+{
+    public class FindTests
+    {
+        static int SelectedRow(LogFileGridForm gridForm) => gridForm.GridCtrl.Selection.SelectedRows[0].Index;
+
+        [Fact]
+        public void FindTabFindsNextAndPreviousWithItsOptions()
+        {
+            using (var viewer = new Viewer(TestFiles.Write(TestFiles.NLogLines)))
+            {
+                var gridForm = viewer.WaitForRows(5);
+                viewer.Click("tsmiViewFind");
+                Assert.Equal("Find", viewer.BottomTabs.SelectedTab.Text);
+                var find = viewer.Form.FeatureFormsManager.FindFormUserControl;
+                var findTab = Viewer.Controls(find).OfType<FindTabUserControl>().Single();
+                Viewer.Controls(findTab).Single(c => c.Name == "textBoxFind").Text = "alpha";
+                Viewer.Button(findTab, "buttonFindNext").PerformClick();
+                Assert.Equal(4, SelectedRow(gridForm));
+                Viewer.Button(findTab, "buttonFindPrevious").PerformClick();
+                Assert.Equal(0, SelectedRow(gridForm));
+
+                viewer.Click("tsmiViewFindNext");
+                Assert.Equal(4, SelectedRow(gridForm));
+                Viewer.Field<CheckBox>(find, "checkBoxSearchUp").Checked = true;
+                viewer.Click("tsmiViewFindNext");
+                Assert.Equal(0, SelectedRow(gridForm));
+                viewer.Click("tsmiViewFindPrevious");
+                Assert.Equal(4, SelectedRow(gridForm));
+
+                Viewer.Field<CheckBox>(find, "checkBoxMatchCase").Checked = true;
+                Viewer.Controls(findTab).Single(c => c.Name == "textBoxFind").Text = "ALPHA";
+                viewer.Click("tsmiViewFindNext");
+                Assert.Equal(4, SelectedRow(gridForm));
+                Assert.Equal("'ALPHA' was not found.", Viewer.Controls(findTab).Single(c => c.Name == "labelStatus").Text);
+
+                // what the tab remembers is kept for the next start
+                var saved = FindData.ItemManager.DefaultItem();
+                Assert.Equal("ALPHA", saved.FindText);
+                Assert.True(saved.SearchUp && saved.MatchCase);
+                saved.SearchUp = saved.MatchCase = false;
+                FindData.ItemManager.SaveAsDefault(saved);
+
+                var findInFiles = Viewer.Field<TabPage>(find, "tabPageFindInFiles");
+                Assert.Contains(Viewer.Controls(findInFiles), c => c.Text == "Find In Files is not available in this version. Upgrade today to enable this feature.");
+            }
+        }
+
+        [Fact]
+        public void FindTabPinsUnpinsAndCloses()
+        {
+            using (var viewer = new Viewer(TestFiles.Write("a", "b")))
+            {
+                var controller = viewer.Form.FeatureFormsManager[LogViewerFeatureFormsManager.Find];
+                viewer.Click("tsbViewFind");
+                Assert.True(controller.IsTabVisible());
+                var find = viewer.Form.FeatureFormsManager.FindFormUserControl;
+
+                Viewer.Field<Button>(find, "buttonPinUnpin").PerformClick();
+                Viewer.Pump();
+                Assert.True(AppConfig.Instance.AppPreferencesConfig.ModelessFind);
+                Assert.False(controller.IsTabVisible());
+                Assert.True(controller.IsPopupVisible());
+                Assert.True(find.FindForm().Visible && find.FindForm().TopLevel);
+
+                Viewer.Field<Button>(find, "buttonPinUnpin").PerformClick();
+                Viewer.Pump();
+                Assert.False(AppConfig.Instance.AppPreferencesConfig.ModelessFind);
+                Assert.True(controller.IsTabVisible());
+                Assert.False(controller.IsPopupVisible());
+
+                Viewer.Field<Button>(find, "buttonClose").PerformClick();
+                Viewer.Pump();
+                Assert.False(controller.IsTabVisible());
+
+                // the tab's own close button (or a middle click on the tab)
+                viewer.Click("tsmiViewFind");
+                var tabs = viewer.BottomTabs;
+                var tab = tabs.GetTabRect(tabs.SelectedIndex);
+                typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(tabs, new object[] { new MouseEventArgs(MouseButtons.Middle, 1, tab.X + 5, tab.Y + 5, 0) });
+                Viewer.Pump();
+                Assert.False(controller.IsTabVisible());
+                viewer.Click("tsmiViewFind");
+                Assert.True(controller.IsTabVisible());
+            }
+        }
+
+        [Fact]
+        public void GoToLineSelectsTheLine()
+        {
+            using (var viewer = new Viewer(TestFiles.Write(Enumerable.Range(1, 200).Select(i => "line " + i).ToArray())))
+            {
+                var gridForm = viewer.WaitForRows(200);
+                Viewer.OnDialog<GoToLineForm>(dialog =>
+                {
+                    Viewer.Controls(dialog).OfType<NumericUpDown>().Single().Value = 150;
+                    Viewer.Button(dialog, "buttonOK").PerformClick();
+                });
+                viewer.Click("tsmiViewGoToLine");
+                Assert.Equal(149, SelectedRow(gridForm));
+                Assert.True(gridForm.GridCtrl.DataGridView.Rows[149].Displayed);
+                Assert.Equal("line 150", gridForm.LogFile.LogLines.RowColumnValue(149, 0, -1));
+            }
+        }
+    }
+}
