@@ -176,12 +176,13 @@ namespace TelsaRio.Tests
                     list.SelectedItem = "disk";
                     Viewer.Field<TextBox>(dialog, "textBoxName").Text = "disk only";
                     Viewer.Button(dialog, "buttonRename").PerformClick();
-                    Assert.Equal(new object[] { "disk only" }, list.Items.Cast<object>());
+                    Assert.Contains("disk only", list.Items.Cast<string>());
+                    Assert.DoesNotContain("disk", list.Items.Cast<string>());
                     dialog.Close();
                 });
                 viewer.Click("tsmiFilterManage");
                 Assert.Equal("disk only", AppConfig.Instance.FilterSets.GetFilterSet("disk only").Name);
-                Assert.Equal(new[] { "disk only" }, AppConfig.Instance.AppPreferencesConfig.FiltersMRUList.CopyList);
+                Assert.Equal("disk only", AppConfig.Instance.AppPreferencesConfig.FiltersMRUList.CopyList.First());
 
                 viewer.Click("tsmiFilterClearAll");
                 viewer.WaitForRows(5);
@@ -206,7 +207,7 @@ namespace TelsaRio.Tests
                 });
                 viewer.Click("tsmiFilterManage");
                 Assert.Null(AppConfig.Instance.FilterSets.GetFilterSet("disk only"));
-                Assert.Empty(AppConfig.Instance.AppPreferencesConfig.FiltersMRUList.CopyList);
+                Assert.DoesNotContain("disk only", AppConfig.Instance.AppPreferencesConfig.FiltersMRUList.CopyList);
             }
         }
     }

@@ -104,6 +104,12 @@ namespace TelsaRio.Tests
             Assert.True(item.Enabled, name + " is disabled");
             item.PerformClick();
             Pump(100);
+            var failure = dialogFailure;
+            dialogFailure = null;
+            if (failure != null)
+            {
+                throw new Exception("in a dialog: " + failure.Message, failure);
+            }
         }
 
         public BellavexTabControl TopTabs => Field<BellavexTabControl>(Form, "bellavexTabControlTop");
@@ -150,6 +156,8 @@ namespace TelsaRio.Tests
         }
 
         /// <summary>Runs the action on the dialog that opens next, from the message loop that shows it.</summary>
+        static Exception dialogFailure;
+
         public static void OnDialog<T>(Action<T> action) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
@@ -160,7 +168,16 @@ namespace TelsaRio.Tests
                 {
                     timer.Stop();
                     timer.Dispose();
-                    action(dialog);
+                    try
+                    {
+                        action(dialog);
+                    }
+                    catch (Exception e2)
+                    {
+                        // an exception would end in the program's error box: close the dialog, fail the test after
+                        dialogFailure = e2;
+                        dialog.Close();
+                    }
                 }
             };
             timer.Start();

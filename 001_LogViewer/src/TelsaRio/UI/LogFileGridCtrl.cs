@@ -126,6 +126,8 @@ namespace TelsaRio.UI
                     _logFile.Dispose();
                     _logFile = null;
                 }
+                // the old grid leaves without its log file: under Mono removing it changes its selection
+                _dataGridView.SelectionChanged -= new EventHandler(this.dataGridView_SelectionChanged);
                 tableLayoutPanel1.Controls.Remove(_dataGridView);
                 _dataGridView = null;
             }
