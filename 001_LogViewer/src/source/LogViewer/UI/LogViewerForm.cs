@@ -584,7 +584,7 @@ namespace TelsaRio.UI
             var highlightsForm = new HighlightsForm(form.GridCtrl.LogFile);
             if (highlightsForm.ShowDialog(Program.AppForm) == DialogResult.OK)
             {
-                highlightsForm.Refresh();
+                form.Refresh();
             }
         }
 
