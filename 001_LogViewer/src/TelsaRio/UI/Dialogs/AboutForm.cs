@@ -9,11 +9,7 @@ namespace TelsaRio.UI
     {
         public AboutForm()
         {
-            Text = "About TelsaRio";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            ClientSize = new System.Drawing.Size(320, 110);
-            var buttonOK = new Button { Name = "buttonOK", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(232, 75) };
+            DialogLayout.Frame(this, "About TelsaRio", 320, 110);
             Controls.Add(new Label
             {
                 Name = "labelVersion",
@@ -21,8 +17,7 @@ namespace TelsaRio.UI
                 Size = new System.Drawing.Size(296, 50),
                 Text = string.Format("{0}\nVersion {1}", Program.AppForm.ApplicationName, Application.ProductVersion)
             });
-            Controls.Add(buttonOK);
-            AcceptButton = buttonOK;
+            DialogLayout.OkCancel(this);
         }
     }
 }

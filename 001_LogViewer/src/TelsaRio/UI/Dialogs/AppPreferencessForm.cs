@@ -21,10 +21,7 @@ namespace TelsaRio.UI
 
         public AppPreferencessForm()
         {
-            Text = "Preferences";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            ClientSize = new Size(512, 400);
+            DialogLayout.Frame(this, "Preferences", 512, 400);
 
             AddCheckBox("checkBoxWhitespace", "Display whitespace", _preferences.DisplayWhitespace);
             AddCheckBox("checkBoxRowHeight", "Allow row height resizing", _preferences.AllowRowHeightResizing);
@@ -57,13 +54,7 @@ namespace TelsaRio.UI
             Controls.Add(textBoxDateFormat);
             Controls.Add(textBoxEditor);
 
-            var buttonOK = new Button { Name = "buttonOK", Text = "OK", Location = new Point(344, 365) };
-            var buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(425, 365) };
-            buttonOK.Click += ButtonOK_Click;
-            Controls.Add(buttonOK);
-            Controls.Add(buttonCancel);
-            AcceptButton = buttonOK;
-            CancelButton = buttonCancel;
+            DialogLayout.OkCancel(this, ButtonOK_Click);
         }
 
         private void AddCheckBox(string name, string text, bool value)

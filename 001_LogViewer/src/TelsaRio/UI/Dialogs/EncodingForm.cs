@@ -20,10 +20,7 @@ namespace TelsaRio.UI
 
         public EncodingForm()
         {
-            Text = "Encoding";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            ClientSize = new System.Drawing.Size(424, 100);
+            DialogLayout.Frame(this, "Encoding", 424, 100);
             comboBoxEncoding.Items.Add(Automatic);
             comboBoxEncoding.Items.AddRange(Encoding.GetEncodings().OrderBy(e => e.CodePage)
                 .Select(e => (object)new ComboEncodingItem { EncodingInfo = e }).ToArray());
@@ -33,13 +30,7 @@ namespace TelsaRio.UI
             Controls.Add(new Label { Text = "Read the log files with the encoding:", Location = new System.Drawing.Point(12, 9), AutoSize = true });
             Controls.Add(comboBoxEncoding);
 
-            var buttonOK = new Button { Name = "buttonOK", Text = "OK", Location = new System.Drawing.Point(256, 65) };
-            var buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(337, 65) };
-            buttonOK.Click += ButtonOK_Click;
-            Controls.Add(buttonOK);
-            Controls.Add(buttonCancel);
-            AcceptButton = buttonOK;
-            CancelButton = buttonCancel;
+            DialogLayout.OkCancel(this, ButtonOK_Click);
         }
 
         private void ButtonOK_Click(object sender, EventArgs e)

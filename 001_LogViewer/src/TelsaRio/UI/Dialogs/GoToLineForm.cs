@@ -14,25 +14,16 @@ namespace TelsaRio.UI
         public GoToLineForm(LogFileGridForm gridForm)
         {
             _gridForm = gridForm;
-            Text = "Go To Line";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            ClientSize = new System.Drawing.Size(260, 100);
+            DialogLayout.Frame(this, "Go To Line", 260, 100);
             var lines = gridForm.LogFile.LogLines;
             _lineNumber.Maximum = Math.Max(1, lines.RowCount);
             if (gridForm.GridCtrl.Selection.SelectedRows.Count > 0)
             {
                 _lineNumber.Value = Math.Max(1, lines.GetLineNumberOfRow(gridForm.GridCtrl.Selection.SelectedRows[0].Index) + 1);
             }
-            var buttonOK = new Button { Name = "buttonOK", Text = "OK", Location = new System.Drawing.Point(92, 65) };
-            var buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(173, 65) };
-            buttonOK.Click += ButtonOK_Click;
             Controls.Add(new Label { Text = string.Format("Line number (1 - {0}):", _lineNumber.Maximum), Location = new System.Drawing.Point(12, 9), AutoSize = true });
             Controls.Add(_lineNumber);
-            Controls.Add(buttonOK);
-            Controls.Add(buttonCancel);
-            AcceptButton = buttonOK;
-            CancelButton = buttonCancel;
+            DialogLayout.OkCancel(this, ButtonOK_Click);
         }
 
         private void ButtonOK_Click(object sender, EventArgs e)

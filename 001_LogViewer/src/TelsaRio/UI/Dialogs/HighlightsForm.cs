@@ -21,10 +21,7 @@ namespace TelsaRio.UI
 
         public HighlightsForm(LogFile logFile)
         {
-            Text = "Highlights";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            ClientSize = new System.Drawing.Size(544, 320);
+            DialogLayout.Frame(this, "Highlights", 544, 320);
 
             var column = new DataGridViewComboBoxColumn { Name = "Column", HeaderText = "Column", Width = 150 };
             column.Items.Add(AnyColumn);
@@ -46,13 +43,7 @@ namespace TelsaRio.UI
             gridHighlights.CellContentClick += GridHighlights_CellContentClick;
             Controls.Add(gridHighlights);
 
-            var buttonOK = new Button { Name = "buttonOK", Text = "OK", Location = new System.Drawing.Point(376, 285) };
-            var buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(457, 285) };
-            buttonOK.Click += ButtonOK_Click;
-            Controls.Add(buttonOK);
-            Controls.Add(buttonCancel);
-            AcceptButton = buttonOK;
-            CancelButton = buttonCancel;
+            DialogLayout.OkCancel(this, ButtonOK_Click);
         }
 
         private void GridHighlights_CellContentClick(object sender, DataGridViewCellEventArgs e)

@@ -18,10 +18,7 @@ namespace TelsaRio.UI
         public ManageFiltersForm(LogFile logFile)
         {
             _logFile = logFile;
-            Text = "Manage Filters";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            ClientSize = new System.Drawing.Size(340, 215);
+            DialogLayout.Frame(this, "Manage Filters", 340, 215);
             Controls.Add(listBoxFilterSets);
             Controls.Add(textBoxName);
             AddButton("buttonSave", "&Save Current", 12, ButtonSave_Click);
@@ -35,10 +32,7 @@ namespace TelsaRio.UI
 
         private Button AddButton(string name, string text, int top, EventHandler click)
         {
-            var button = new Button { Name = name, Text = text, Location = new System.Drawing.Point(245, top), Width = 85 };
-            button.Click += click;
-            Controls.Add(button);
-            return button;
+            return DialogLayout.AddButton(this, name, text, new System.Drawing.Point(245, top), click);
         }
 
         private static FilterSets<FilterSet> FilterSets

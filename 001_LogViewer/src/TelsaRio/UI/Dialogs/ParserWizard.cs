@@ -28,10 +28,7 @@ namespace TelsaRio.UI
             SampleLine = line == null ? string.Empty : line.FullLine;
             ParserType = parserDef.ParserType;
 
-            Text = "Log File Parser Wizard";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            ClientSize = new System.Drawing.Size(560, 385);
+            DialogLayout.Frame(this, "Log File Parser Wizard", 560, 385);
             Controls.Add(panelPage);
             Controls.Add(labelMessage);
             buttonBack = AddButton("buttonBack", "< &Back", 230, (sender, e) => { if (_pages[_page].PreviousPage()) ShowPage(_page - 1); });
@@ -62,10 +59,7 @@ namespace TelsaRio.UI
 
         private Button AddButton(string name, string text, int left, EventHandler click)
         {
-            var button = new Button { Name = name, Text = text, Location = new System.Drawing.Point(left, 350), Width = 75 };
-            button.Click += click;
-            Controls.Add(button);
-            return button;
+            return DialogLayout.AddButton(this, name, text, new System.Drawing.Point(left, 350), click, 75);
         }
 
         private void ShowPage(int page)

@@ -16,10 +16,7 @@ namespace TelsaRio.UI
 
         public ParsersForm(bool forActiveFile, string currentParserName)
         {
-            Text = "Log File Parsers";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            ClientSize = new System.Drawing.Size(370, 245);
+            DialogLayout.Frame(this, "Log File Parsers", 370, 245);
             Controls.Add(labelDefault);
             Controls.Add(listBoxParsers);
             AddButton("buttonUse", "&Use", 30, (sender, e) => UseSelected()).Visible = forActiveFile;
@@ -37,10 +34,7 @@ namespace TelsaRio.UI
 
         private Button AddButton(string name, string text, int top, EventHandler click)
         {
-            var button = new Button { Name = name, Text = text, Location = new System.Drawing.Point(265, top), Width = 95 };
-            button.Click += click;
-            Controls.Add(button);
-            return button;
+            return DialogLayout.AddButton(this, name, text, new System.Drawing.Point(265, top), click, 95);
         }
 
         private static ParserDefinitions Parsers
