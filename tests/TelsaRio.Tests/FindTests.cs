@@ -69,6 +69,13 @@ namespace TelsaRio.Tests
                 Assert.True(controller.IsPopupVisible());
                 Assert.True(find.FindForm().Visible && find.FindForm().TopLevel);
 
+                // the floating window's own close, then View > Find shows it again
+                find.FindForm().Close();
+                Viewer.Pump();
+                Assert.False(controller.IsPopupVisible());
+                viewer.Click("tsmiViewFind");
+                Assert.True(controller.IsPopupVisible());
+
                 Viewer.Field<Button>(find, "buttonPinUnpin").PerformClick();
                 Viewer.Pump();
                 Assert.False(AppConfig.Instance.AppPreferencesConfig.ModelessFind);

@@ -94,6 +94,10 @@ namespace TelsaRio.UI
 
         public void Resize()
         {
+            // the main form is an MDI container: under Mono its MDI client area covers the panel after a resize,
+            // until the panel is stacked above it again
+            _splitContainer.Parent.SendToBack();
+            _splitContainer.Parent.BringToFront();
         }
 
         public void SavePreferences()
