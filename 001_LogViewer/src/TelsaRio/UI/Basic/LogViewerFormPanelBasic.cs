@@ -11,14 +11,12 @@ namespace TelsaRio.UI
     /// </summary>
     public class LogViewerFormPanelBasic : ILogViewerFormPanel
     {
-        private readonly LogViewerForm _form;
         private readonly BellavexTabControl _tabControlTop;
         private readonly SplitContainer _splitContainer;
         private BellavexTabPage _overviewTabPage;
 
         public LogViewerFormPanelBasic(LogViewerForm form, BellavexTabControl tabControlTop, BellavexTabControl tabControlBottom, SplitContainer splitContainer)
         {
-            _form = form;
             _tabControlTop = tabControlTop;
             _splitContainer = splitContainer;
 
