@@ -23,6 +23,23 @@ namespace TelsaRio.Tests
 
         const string Continuation = "at App.Main.Run() continuation";
 
+        /// <summary>Picks or types a value into a cell of the filter dialog's rows, as a user does.</summary>
+        static void Type(DataGridView rows, int row, string column, string value)
+        {
+            rows.CurrentCell = rows.Rows[row].Cells[column];
+            rows.BeginEdit(false);
+            var combo = rows.EditingControl as ComboBox;
+            if (combo != null)
+            {
+                combo.SelectedItem = value;
+            }
+            else
+            {
+                rows.EditingControl.Text = value;
+            }
+            rows.EndEdit();
+        }
+
         [Fact]
         public void FilterDialogAddsStringAndDateFiltersOnOkOnly()
         {
@@ -32,31 +49,36 @@ namespace TelsaRio.Tests
                 var gridForm = viewer.WaitForRows(5);
                 Viewer.OnDialog<FilterForm>(dialog =>
                 {
+                    // rows typed one after another: a new row starts with the values of the row above
                     var rows = Viewer.Controls(dialog).OfType<DataGridView>().Single();
-                    int row = rows.Rows.Add();
-                    rows.Rows[row].Cells["AndOr"].Value = "And";
-                    rows.Rows[row].Cells["Compare"].Value = "Contains";
-                    rows.Rows[row].Cells["Column"].Value = "message";
-                    rows.Rows[row].Cells["CompareCase"].Value = false;
-                    rows.Rows[row].Cells["Value"].Value = "ALPHA";
+                    Type(rows, 0, "Column", "level");
+                    Type(rows, 0, "Compare", "Not Equal");
+                    Type(rows, 0, "Value", "WARN");
+                    Type(rows, 1, "AndOr", "Or");
+                    Type(rows, 1, "Column", "message");
+                    Type(rows, 1, "Compare", "Contains");
+                    Type(rows, 1, "Value", "ALPHA");
+                    Type(rows, 2, "Value", "beta");
                     Viewer.Field<CheckBox>(dialog, "checkBoxOnOrAfter").Checked = true;
                     Viewer.Field<DateTimePicker>(dialog, "dateTimePickerOnOrAfter").Value = new DateTime(2024, 1, 2);
                     Viewer.Field<BellavexNumericUpDown>(dialog, "numericUpDownOnOrAfterHours").Value = 10;
-                    Viewer.Field<BellavexNumericUpDown>(dialog, "numericUpDownOnOrAfterMins").Value = 1;
+                    Viewer.Field<BellavexNumericUpDown>(dialog, "numericUpDownOnOrAfterSecs").Value = 1;
                     Viewer.Field<Button>(dialog, "buttonOK").PerformClick();
                 });
                 viewer.Click("tsmiFilterEdit");
-                WaitForMessages(gridForm, "done alpha");
+                WaitForMessages(gridForm, "failed beta", "done alpha");
 
                 // Cancel keeps the filters; Clear All and OK removes them
                 Viewer.OnDialog<FilterForm>(dialog =>
                 {
-                    Assert.Equal("ALPHA", Viewer.Controls(dialog).OfType<DataGridView>().Single().Rows[0].Cells["Value"].Value);
+                    var rows = Viewer.Controls(dialog).OfType<DataGridView>().Single();
+                    Assert.Equal(new[] { "level Not Equal WARN And", "message Contains ALPHA Or", "message Contains beta Or" },
+                        rows.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => string.Join(" ", r.Cells["Column"].Value, r.Cells["Compare"].Value, r.Cells["Value"].Value, r.Cells["AndOr"].Value)));
                     Viewer.Field<Button>(dialog, "buttonClearAll").PerformClick();
                     Viewer.Field<Button>(dialog, "buttonCancel").PerformClick();
                 });
                 viewer.Click("tsbFilter");
-                Assert.Equal(1, gridForm.LogFile.LogLines.RowCountFiltered);
+                Assert.Equal(2, gridForm.LogFile.LogLines.RowCountFiltered);
                 Viewer.OnDialog<FilterForm>(dialog =>
                 {
                     Viewer.Field<Button>(dialog, "buttonClearAll").PerformClick();

@@ -88,11 +88,7 @@ namespace TelsaRio.Tests
 
                 // the tab's own close button (or a middle click on the tab)
                 viewer.Click("tsmiViewFind");
-                var tabs = viewer.BottomTabs;
-                var tab = tabs.GetTabRect(tabs.SelectedIndex);
-                typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(tabs, new object[] { new MouseEventArgs(MouseButtons.Middle, 1, tab.X + 5, tab.Y + 5, 0) });
-                Viewer.Pump();
+                Viewer.ClickTab(viewer.BottomTabs, viewer.BottomTabs.SelectedIndex, MouseButtons.Middle);
                 Assert.False(controller.IsTabVisible());
                 viewer.Click("tsmiViewFind");
                 Assert.True(controller.IsTabVisible());
@@ -100,20 +96,36 @@ namespace TelsaRio.Tests
         }
 
         [Fact]
-        public void GoToLineSelectsTheLine()
+        public void GoToLineAndViewSelectionScrollTheLineIntoView()
         {
-            using (var viewer = new Viewer(TestFiles.Write(Enumerable.Range(1, 200).Select(i => "line " + i).ToArray())))
+            using (var viewer = new Viewer(TestFiles.Write(Enumerable.Range(1, 60).Select(i => "line " + i).ToArray())))
             {
-                var gridForm = viewer.WaitForRows(200);
+                var gridForm = viewer.WaitForRows(60);
+                var view = gridForm.GridCtrl.DataGridView;
+                gridForm.GridCtrl.Selection.SelectRowAndScrollIntoView(4);
+                // the mouse wheel scrolls the view to the end
+                for (int i = 0; i < 30; i++)
+                {
+                    typeof(Control).GetMethod("OnMouseWheel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.None, 0, 5, 5, -120) });
+                }
+                Viewer.Pump();
+                Assert.True(view.Rows[59].Displayed && !view.Rows[4].Displayed);
+                viewer.Click("tsmiViewSelection");
+                Viewer.Pump();
+                Assert.True(view.Rows[4].Displayed);
+
+                gridForm.GridCtrl.Selection.SelectRowAndScrollIntoView(59);
                 Viewer.OnDialog<GoToLineForm>(dialog =>
                 {
-                    Viewer.Controls(dialog).OfType<NumericUpDown>().Single().Value = 150;
+                    Viewer.Controls(dialog).OfType<NumericUpDown>().Single().Value = 10;
                     Viewer.Button(dialog, "buttonOK").PerformClick();
                 });
                 viewer.Click("tsmiViewGoToLine");
-                Assert.Equal(149, SelectedRow(gridForm));
-                Assert.True(gridForm.GridCtrl.DataGridView.Rows[149].Displayed);
-                Assert.Equal("line 150", gridForm.LogFile.LogLines.RowColumnValue(149, 0, -1));
+                Viewer.Pump();
+                Assert.Equal(9, SelectedRow(gridForm));
+                Assert.True(view.Rows[9].Displayed);
+                Assert.Equal("line 10", gridForm.LogFile.LogLines.RowColumnValue(9, 0, -1));
             }
         }
     }

@@ -138,14 +138,29 @@ namespace TelsaRio.Tests
 
         public string StatusText => Field<StatusStrip>(Form, "statusStrip").Items[0].Text;
 
+        /// <summary>A click of a mouse button on a control, as the control gets it: down, up, click.</summary>
+        public static void MouseClick(Control control, MouseButtons button, int x, int y)
+        {
+            var args = new MouseEventArgs(button, 1, x, y, 0);
+            foreach (var name in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+            {
+                typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+            }
+            Pump(100);
+        }
+
+        /// <summary>A click on a tab of a tab control.</summary>
+        public static void ClickTab(TabControl tabs, int index, MouseButtons button = MouseButtons.Left)
+        {
+            var tab = tabs.GetTabRect(index);
+            MouseClick(tabs, button, tab.X + 5, tab.Y + tab.Height / 2);
+        }
+
         /// <summary>A right click on a cell of the grid, which opens the grid's menu on it.</summary>
         public static void RightClickCell(LogFileGridForm gridForm, int row, int column)
         {
-            var view = gridForm.GridCtrl.DataGridView;
-            var cell = view.GetCellDisplayRectangle(column, row, false);
-            typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0) });
-            Viewer.Pump(100);
+            var cell = gridForm.GridCtrl.DataGridView.GetCellDisplayRectangle(column, row, false);
+            MouseClick(gridForm.GridCtrl.DataGridView, MouseButtons.Right, cell.X + 2, cell.Y + 2);
         }
 
         /// <summary>Clicks an item of the grid's menu.</summary>

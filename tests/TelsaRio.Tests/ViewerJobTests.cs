@@ -19,7 +19,7 @@ namespace TelsaRio.Tests
             {
                 viewer.Click("tsmiFileClose");
                 Assert.Equal(3, viewer.GridForms.Count);
-                viewer.TopTabs.SelectedIndex = 1;
+                Viewer.ClickTab(viewer.TopTabs, 1);
                 viewer.Click("tsmiWindowCloseAllButThis");
                 Assert.Equal(new[] { files[1] }, viewer.GridForms.Select(f => f.LogFile.FileName));
                 viewer.Click("tsmiWindowCloseAll");
@@ -72,17 +72,28 @@ namespace TelsaRio.Tests
                 viewer.Click("tsbTailDisabled");
                 Assert.True(AppConfig.Instance.AppPreferencesConfig.FileMonitoringEnabled);
                 Assert.True(viewer.Item("tsbTail").Visible);
+                // each append is read as an append: the selected line stays selected
+                var grid = viewer.Active.GridCtrl;
+                grid.Selection.SelectRowAndScrollIntoView(1);
+                for (int rows = 4; rows <= 8; rows++)
+                {
+                    File.AppendAllText(path, "line " + rows + "\n");
+                    viewer.WaitForRows(rows);
+                    Viewer.Pump();
+                    Assert.Equal(new[] { 1 }, grid.Selection.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index));
+                }
+
                 viewer.Click("tsmiViewTailAutoscrollDisabled");
-                File.AppendAllText(path, "four\nfive\n");
-                var grid = viewer.WaitForRows(5).GridCtrl;
-                Viewer.WaitFor(() => grid.Selection.SelectedRows.Count == 1 && grid.Selection.SelectedRows[0].Index == 4, "autoscroll");
+                File.AppendAllText(path, "nine\nten\n");
+                viewer.WaitForRows(10);
+                Viewer.WaitFor(() => grid.Selection.SelectedRows.Count == 1 && grid.Selection.SelectedRows[0].Index == 9, "autoscroll");
 
                 viewer.Click("tsmiViewTailAutoscroll");
                 viewer.Click("tsbTail");
                 Assert.False(AppConfig.Instance.AppPreferencesConfig.FileMonitoringEnabled);
-                File.AppendAllText(path, "six\n");
+                File.AppendAllText(path, "eleven\n");
                 Viewer.Pump(600);
-                Assert.Equal(5, grid.DataGridView.RowCount);
+                Assert.Equal(10, grid.DataGridView.RowCount);
             }
         }
 
@@ -130,11 +141,16 @@ namespace TelsaRio.Tests
                     Viewer.ClickGridMenu(gridForm, "tsmiCopyColumns");
                     Assert.Equal("App.Disk", Clipboard.GetText());
 
-                    grid.Selection.SelectRowAndScrollIntoView(2);
-                    grid.DataGridView.FirstDisplayedScrollingRowIndex = 0;
-                    viewer.Click("tsmiViewSelection");
-                    Assert.Equal(2, grid.DataGridView.FirstDisplayedScrollingRowIndex);
+                    // a right click on one of several selected lines keeps them all
+                    for (int row = 0; row < 4; row++)
+                    {
+                        grid.Selection.SelectRow(row, false);
+                    }
+                    Viewer.RightClickCell(gridForm, 2, grid.ColOffsetFirstData + 2);
+                    Viewer.ClickGridMenu(gridForm, "tsmiCopy");
+                    Assert.Equal(string.Join(Environment.NewLine, TestFiles.NLogLines.Take(4)), Clipboard.GetText());
 
+                    grid.Selection.SelectRowAndScrollIntoView(2);
                     viewer.Click("tsmiMultiFileSyncViews");
                     Assert.Equal(2, otherForm.GridCtrl.Selection.SelectedRows[0].Index);
 

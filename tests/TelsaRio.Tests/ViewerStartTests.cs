@@ -1,8 +1,10 @@
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Bellavex.LogParser;
+using Microsoft.Win32;
 using TelsaRio.UI;
 using Xunit;
 
@@ -57,6 +59,54 @@ namespace TelsaRio.Tests
                 Assert.Equal("Unable to open file '/no/such/file.log' because it doesn't exist.", message);
                 Assert.Empty(viewer.GridForms);
             }
+        }
+
+        /// <summary>
+        /// Runs Program.Main until its window shows the files (or the Overview page), then File > Exit;
+        /// returns the colour shown at the top left of the tab pages.
+        /// </summary>
+        static Color StartAndExit(params string[] args)
+        {
+            var shown = Color.Empty;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                var form = Program.AppForm;
+                if (form == null || !form.Visible || (args.Length > 0 && (form.ActiveLogFileGridForm?.GridCtrl.DataGridView?.RowCount ?? 0) == 0))
+                {
+                    return;
+                }
+                timer.Stop();
+                Viewer.Pump();
+                var corner = Viewer.Field<Panel>(form, "panelBasic").PointToScreen(new Point(10, 10));
+                using (var pixel = new Bitmap(1, 1))
+                {
+                    using (var graphics = Graphics.FromImage(pixel))
+                    {
+                        graphics.CopyFromScreen(corner, Point.Empty, new Size(1, 1));
+                    }
+                    shown = pixel.GetPixel(0, 0);
+                }
+                ((ToolStripMenuItem)Viewer.Controls(form).OfType<MenuStrip>().Single().Items["tsmiFile"]).DropDownItems["tsmiFileExit"].PerformClick();
+            };
+            timer.Start();
+            Program.AppForm = null;
+            typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args });
+            timer.Dispose();
+            return shown;
+        }
+
+        [Fact]
+        public void StartExitStartShowsTheFilesAboveTheMdiClientArea()
+        {
+            // a splitter distance saved from a taller window, and no saved window position
+            AppConfig.Instance.AppPreferencesConfig.SplitterDistance = 5000;
+            AppConfig.Instance.AppPreferencesConfig.ShowTabChart = true;
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Bellavex\FormSettings\LogViewerForm", false);
+            var grey = Color.FromArgb(128, 128, 128);
+            Assert.NotEqual(grey, StartAndExit(TestFiles.Write("a", "b")));
+            Assert.NotEqual(grey, StartAndExit());
+            Assert.InRange(AppConfig.Instance.AppPreferencesConfig.SplitterDistance, 1, 1000);
         }
     }
 }

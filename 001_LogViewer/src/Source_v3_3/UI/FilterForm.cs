@@ -250,22 +250,31 @@ namespace TelsaRio.UI
         private void dataGridView1_UserAddedRow(object sender, DataGridViewRowEventArgs e)
         {
             // Update the "New" row - actually, for whatever reason, it don't update, so I'm updating it with the
-            // last row on my own.
-            if (e.Row.Index >= 2)
+            // last row on my own. The row being added is the current cell's (.NET passes the blank row below it,
+            // Mono may pass the row itself); only its empty cells are filled, what the user chose stays.
+            int fromIdx = dataGridView1.CurrentCell.RowIndex;
+            if (fromIdx >= 1)
             {
-                int fromIdx = e.Row.Index - 1;
-                int toIdx = e.Row.Index - 2;
+                int toIdx = fromIdx - 1;
                 for (int i = 0; i < dataGridView1.Rows[0].Cells.Count; i++)
                 {
-                    dataGridView1.Rows[fromIdx].Cells[i].Value = dataGridView1.Rows[toIdx].Cells[i].FormattedValue;
+                    SetIfEmpty(dataGridView1.Rows[fromIdx].Cells[i], dataGridView1.Rows[toIdx].Cells[i].FormattedValue);
                 }
             }
-            else if (e.Row.Index == 1)
+            else if (fromIdx == 0)
             {
-                dataGridView1.Rows[0].Cells["AndOr"].Value = "And";
-                dataGridView1.Rows[0].Cells["Compare"].Value = "Contains";
-                dataGridView1.Rows[0].Cells["Column"].Value = "<All Columns>";
-                dataGridView1.Rows[0].Cells["CompareCase"].Value = false;
+                SetIfEmpty(dataGridView1.Rows[0].Cells["AndOr"], "And");
+                SetIfEmpty(dataGridView1.Rows[0].Cells["Compare"], "Contains");
+                SetIfEmpty(dataGridView1.Rows[0].Cells["Column"], "<All Columns>");
+                SetIfEmpty(dataGridView1.Rows[0].Cells["CompareCase"], false);
+            }
+        }
+
+        private static void SetIfEmpty(DataGridViewCell cell, object value)
+        {
+            if (cell.Value == null)
+            {
+                cell.Value = value;
             }
         }
 

@@ -170,6 +170,8 @@ namespace TelsaRio.UI
                 }
                 CloseIfMiddleButtonClick(e);
             }
+            // Mono's tab control selects the clicked tab in its own mouse down handling
+            base.OnMouseDown(e);
         }
 
         private void CloseIfMiddleButtonClick(MouseEventArgs e)

@@ -84,10 +84,13 @@ namespace TelsaRio.UI
         {
             _splitContainer.Panel2Collapsed = true;
             FeatureFormsManager.ShowSavedTabPages();
-            if (AppConfig.Instance.AppPreferencesConfig.SplitterDistance > 0)
+            // a distance saved from a taller window may not fit this one (Mono crashes on it)
+            int distance = AppConfig.Instance.AppPreferencesConfig.SplitterDistance;
+            if (distance > 0 && distance <= _splitContainer.Height - _splitContainer.Panel2MinSize - _splitContainer.SplitterWidth)
             {
-                _splitContainer.SplitterDistance = AppConfig.Instance.AppPreferencesConfig.SplitterDistance;
+                _splitContainer.SplitterDistance = distance;
             }
+            Resize();
         }
 
         public void Resize()

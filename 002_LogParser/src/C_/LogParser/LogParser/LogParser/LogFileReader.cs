@@ -223,9 +223,11 @@ namespace Bellavex.LogParser
             {
                 try
                 {
+                    // a new creation time tells a replaced file on Windows; elsewhere Mono gives the inode's change
+                    // time, which every append changes
                     if (force ||
                         _fileInfo == null ||
-                        _fileInfo.CreationTime != fi.CreationTime ||
+                        (Environment.OSVersion.Platform == PlatformID.Win32NT && _fileInfo.CreationTime != fi.CreationTime) ||
                         fi.Length < _fileInfo.Length)
                     {
                         OpenIfExists();
