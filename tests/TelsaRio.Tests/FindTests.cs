@@ -18,6 +18,10 @@ namespace TelsaRio.Tests
                 var gridForm = viewer.WaitForRows(5);
                 viewer.Click("tsmiViewFind");
                 Assert.Equal("Find", viewer.BottomTabs.SelectedTab.Text);
+                // the bottom tabs made taller, as a user drags the splitter
+                var split = Viewer.Field<SplitContainer>(viewer.Form, "splitContainer1");
+                int distance = split.SplitterDistance;
+                split.SplitterDistance = 300;
                 var find = viewer.Form.FeatureFormsManager.FindFormUserControl;
                 var findTab = Viewer.Controls(find).OfType<FindTabUserControl>().Single();
                 Viewer.Controls(findTab).Single(c => c.Name == "textBoxFind").Text = "alpha";
@@ -28,13 +32,13 @@ namespace TelsaRio.Tests
 
                 viewer.Click("tsmiViewFindNext");
                 Assert.Equal(4, SelectedRow(gridForm));
-                Viewer.Field<CheckBox>(find, "checkBoxSearchUp").Checked = true;
+                Viewer.ClickWhereShown(Viewer.Field<CheckBox>(find, "checkBoxSearchUp"));
                 viewer.Click("tsmiViewFindNext");
                 Assert.Equal(0, SelectedRow(gridForm));
                 viewer.Click("tsmiViewFindPrevious");
                 Assert.Equal(4, SelectedRow(gridForm));
 
-                Viewer.Field<CheckBox>(find, "checkBoxMatchCase").Checked = true;
+                Viewer.ClickWhereShown(Viewer.Field<CheckBox>(find, "checkBoxMatchCase"));
                 Viewer.Controls(findTab).Single(c => c.Name == "textBoxFind").Text = "ALPHA";
                 viewer.Click("tsmiViewFindNext");
                 Assert.Equal(4, SelectedRow(gridForm));
@@ -47,6 +51,7 @@ namespace TelsaRio.Tests
                 saved.SearchUp = saved.MatchCase = false;
                 FindData.ItemManager.SaveAsDefault(saved);
 
+                split.SplitterDistance = distance;
                 var findInFiles = Viewer.Field<TabPage>(find, "tabPageFindInFiles");
                 Assert.Contains(Viewer.Controls(findInFiles), c => c.Text == "Find In Files is not available in this version. Upgrade today to enable this feature.");
             }

@@ -138,15 +138,32 @@ namespace TelsaRio.Tests
 
         public string StatusText => Field<StatusStrip>(Form, "statusStrip").Items[0].Text;
 
-        /// <summary>A click of a mouse button on a control, as the control gets it: down, up, click.</summary>
+        /// <summary>A click of a mouse button on a control, as the window system sends it: button down, button up.</summary>
         public static void MouseClick(Control control, MouseButtons button, int x, int y)
         {
-            var args = new MouseEventArgs(button, 1, x, y, 0);
-            foreach (var name in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+            // WM_LBUTTONDOWN, WM_RBUTTONDOWN, WM_MBUTTONDOWN (the button up message follows each) and their MK_ flags
+            int down = button == MouseButtons.Left ? 0x201 : button == MouseButtons.Right ? 0x204 : 0x207;
+            int flag = button == MouseButtons.Left ? 0x1 : button == MouseButtons.Right ? 0x2 : 0x10;
+            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (var message in new[] { Message.Create(control.Handle, down, (IntPtr)flag, (IntPtr)((y << 16) | x)),
+                                            Message.Create(control.Handle, down + 1, IntPtr.Zero, (IntPtr)((y << 16) | x)) })
             {
-                typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+                wndProc.Invoke(control, new object[] { message });
             }
             Pump(100);
+        }
+
+        /// <summary>A left click on the middle of a control where it shows: the topmost control at that point gets it.</summary>
+        public static void ClickWhereShown(Control control)
+        {
+            var screen = control.PointToScreen(new System.Drawing.Point(control.Width / 2, control.Height / 2));
+            Control target = control.FindForm();
+            for (var child = target; child != null; child = target.GetChildAtPoint(target.PointToClient(screen), GetChildAtPointSkip.Invisible))
+            {
+                target = child;
+            }
+            var point = target.PointToClient(screen);
+            MouseClick(target, MouseButtons.Left, point.X, point.Y);
         }
 
         /// <summary>A click on a tab of a tab control.</summary>

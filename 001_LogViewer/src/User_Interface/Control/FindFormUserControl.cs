@@ -20,6 +20,7 @@ namespace TelsaRio.UI
             Control c = this.findInFilesTabUserControl1 as Control;
             c.Dock = DockStyle.Fill;
             tabPageFindInFiles.Controls.Add(c);
+            findTabUserControl1.AddOptions(checkBoxMatchCase, checkBoxSearchUp);
 
             checkBoxSearchUp.CheckedChanged += (sender, e) => _findData.SearchUp = checkBoxSearchUp.Checked;
             checkBoxMatchCase.CheckedChanged += (sender, e) => _findData.MatchCase = checkBoxMatchCase.Checked;

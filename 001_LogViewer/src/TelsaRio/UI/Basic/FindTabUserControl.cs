@@ -9,19 +9,27 @@ namespace TelsaRio.UI
     {
         private readonly TextBox _textBoxFind = new TextBox { Name = "textBoxFind", Dock = DockStyle.Top };
         private readonly Label _labelStatus = new Label { Name = "labelStatus", Dock = DockStyle.Top, AutoSize = true };
+        private readonly FlowLayoutPanel _buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, WrapContents = false };
         private FindData _data = new FindData();
 
         public FindTabUserControl()
         {
-            var buttonFindNext = new Button { Name = "buttonFindNext", Text = "Find &Next", Location = new System.Drawing.Point(3, 50), Width = 100 };
-            var buttonFindPrevious = new Button { Name = "buttonFindPrevious", Text = "Find Pre&vious", Location = new System.Drawing.Point(109, 50), Width = 100 };
+            var buttonFindNext = new Button { Name = "buttonFindNext", Text = "Find &Next", AutoSize = true };
+            var buttonFindPrevious = new Button { Name = "buttonFindPrevious", Text = "Find Pre&vious", AutoSize = true };
             buttonFindNext.Click += (sender, e) => Program.AppForm.FeatureFormsManager.FindFormUserControl.FindNext(true);
             buttonFindPrevious.Click += (sender, e) => Program.AppForm.FeatureFormsManager.FindFormUserControl.FindNext(false);
-            Controls.Add(buttonFindNext);
-            Controls.Add(buttonFindPrevious);
+            _buttons.Controls.Add(buttonFindNext);
+            _buttons.Controls.Add(buttonFindPrevious);
             Controls.Add(_labelStatus);
+            Controls.Add(_buttons);
             Controls.Add(_textBoxFind);
             _textBoxFind.TextChanged += (sender, e) => _data.FindText = _textBoxFind.Text;
+        }
+
+        /// <summary>Places the find options (match case, search up) beside the Find Next / Find Previous buttons.</summary>
+        public void AddOptions(params Control[] options)
+        {
+            _buttons.Controls.AddRange(options);
         }
 
         public FindData Data
