@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -19,6 +20,13 @@ namespace TelsaRio.Tests
             return view.Rows[row].DefaultCellStyle.BackColor;
         }
 
+        /// <summary>The colour shown on screen in a cell, right of its text or image.</summary>
+        static Color CellColourShown(DataGridView view, int row, int column)
+        {
+            var cell = view.GetCellDisplayRectangle(column, row, false);
+            return Viewer.ColourShown(view, new Point(Math.Min(cell.Right - 4, cell.Left + 200), cell.Top + cell.Height / 2));
+        }
+
         [Fact]
         public void HighlightsColourTheRowsWithTheirText()
         {
@@ -32,6 +40,8 @@ namespace TelsaRio.Tests
                 {
                     var grid = Viewer.Controls(dialog).OfType<DataGridView>().Single();
                     Assert.Equal("warning two", grid.Rows[0].Cells["Text"].Value);
+                    Viewer.Pump();
+                    Assert.Equal(Color.FromArgb(first.A, first.R, first.G, first.B).ToArgb(), CellColourShown(grid, 0, 2).ToArgb());
                     grid.Rows[1].Cells["Text"].Value = "three";
                     grid.Rows[1].Cells["Colour"].Style.BackColor = Color.FromArgb(255, 10, 20, 30);
                     Viewer.Button(dialog, "buttonOK").PerformClick();
@@ -43,9 +53,12 @@ namespace TelsaRio.Tests
                 Assert.Equal(AppConfig.Instance.AppPreferencesConfig.ColorOddRows.ToArgb(), RowColour(gridForm, 0).ToArgb());
                 Assert.Contains("<Text>three</Text>", File.ReadAllText(AppConfig.AppPreferencesFile));
 
+                var view = gridForm.GridCtrl.DataGridView;
+                Assert.Equal(Color.FromArgb(255, 10, 20, 30).ToArgb(), CellColourShown(view, 2, 0).ToArgb());
                 viewer.Click("tsbHighlightsClearAll");
                 Assert.All(highlights.CopyHighlights, h => Assert.Equal(string.Empty, h.Text));
-                Assert.Equal(AppConfig.Instance.AppPreferencesConfig.ColorEvenRows.ToArgb(), RowColour(gridForm, 1).ToArgb());
+                Viewer.Pump();
+                Assert.Equal(AppConfig.Instance.AppPreferencesConfig.ColorOddRows.ToArgb(), CellColourShown(view, 2, 0).ToArgb());
             }
         }
 

@@ -104,6 +104,11 @@ namespace TelsaRio.Tests
             Assert.True(item.Enabled, name + " is disabled");
             item.PerformClick();
             Pump(100);
+            ThrowDialogFailure();
+        }
+
+        static void ThrowDialogFailure()
+        {
             var failure = dialogFailure;
             dialogFailure = null;
             if (failure != null)
@@ -166,6 +171,19 @@ namespace TelsaRio.Tests
             MouseClick(target, MouseButtons.Left, point.X, point.Y);
         }
 
+        /// <summary>The colour shown on screen at a point of a control.</summary>
+        public static System.Drawing.Color ColourShown(Control control, System.Drawing.Point point)
+        {
+            using (var pixel = new System.Drawing.Bitmap(1, 1))
+            {
+                using (var graphics = System.Drawing.Graphics.FromImage(pixel))
+                {
+                    graphics.CopyFromScreen(control.PointToScreen(point), System.Drawing.Point.Empty, new System.Drawing.Size(1, 1));
+                }
+                return pixel.GetPixel(0, 0);
+            }
+        }
+
         /// <summary>A click on a tab of a tab control.</summary>
         public static void ClickTab(TabControl tabs, int index, MouseButtons button = MouseButtons.Left)
         {
@@ -185,6 +203,7 @@ namespace TelsaRio.Tests
         {
             Viewer.Field<ToolStripMenuItem>(gridForm.GridCtrl, name).PerformClick();
             Viewer.Pump(100);
+            ThrowDialogFailure();
         }
 
         /// <summary>Runs the action on the dialog that opens next, from the message loop that shows it.</summary>

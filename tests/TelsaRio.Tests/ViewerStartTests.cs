@@ -78,15 +78,7 @@ namespace TelsaRio.Tests
                 }
                 timer.Stop();
                 Viewer.Pump();
-                var corner = Viewer.Field<Panel>(form, "panelBasic").PointToScreen(new Point(10, 10));
-                using (var pixel = new Bitmap(1, 1))
-                {
-                    using (var graphics = Graphics.FromImage(pixel))
-                    {
-                        graphics.CopyFromScreen(corner, Point.Empty, new Size(1, 1));
-                    }
-                    shown = pixel.GetPixel(0, 0);
-                }
+                shown = Viewer.ColourShown(Viewer.Field<Panel>(form, "panelBasic"), new Point(10, 10));
                 ((ToolStripMenuItem)Viewer.Controls(form).OfType<MenuStrip>().Single().Items["tsmiFile"]).DropDownItems["tsmiFileExit"].PerformClick();
             };
             timer.Start();

@@ -329,6 +329,12 @@ namespace TelsaRio.UI
             if (_dataGridView.Rows[rowIndex].DefaultCellStyle.BackColor != rowColor)
             {
                 _dataGridView.Rows[rowIndex].DefaultCellStyle.BackColor = rowColor;
+                // the row may be being painted: under Mono its new colour shows only when it is painted again
+                var view = _dataGridView;
+                if (view.IsHandleCreated)
+                {
+                    view.BeginInvoke((Action)(() => { if (!view.IsDisposed && rowIndex < view.RowCount) view.InvalidateRow(rowIndex); }));
+                }
             }
             Color foreColor = GetForegroundColor(rowColor);
             if (foreColor != _dataGridView.Rows[rowIndex].DefaultCellStyle.ForeColor)
@@ -560,6 +566,16 @@ namespace TelsaRio.UI
                 // notify update
                 OnGridUpdated(0);
 
+            }
+        }
+
+        public override void Refresh()
+        {
+            base.Refresh();
+            // under Mono a refresh reaches only the control's own children, not the grid within them
+            if (_dataGridView != null)
+            {
+                _dataGridView.Refresh();
             }
         }
 

@@ -30,7 +30,8 @@ namespace TelsaRio.UI
             gridHighlights.Columns.Add("Text", "Text");
             gridHighlights.Columns[0].Width = 250;
             gridHighlights.Columns.Add(column);
-            gridHighlights.Columns.Add(new DataGridViewButtonColumn { Name = "Colour", HeaderText = "Colour", Width = 100, FlatStyle = FlatStyle.Flat });
+            // the colour is the cell's own: a click on it opens the colour picker
+            gridHighlights.Columns.Add(new DataGridViewTextBoxColumn { Name = "Colour", HeaderText = "Colour", Width = 100, ReadOnly = true });
             foreach (var highlight in AppConfig.Instance.AppPreferencesConfig.HighlightSetActive.CopyHighlights)
             {
                 if (!column.Items.Contains(highlight.Column ?? string.Empty) && !string.IsNullOrEmpty(highlight.Column))
@@ -38,15 +39,20 @@ namespace TelsaRio.UI
                     column.Items.Add(highlight.Column);
                 }
                 int row = gridHighlights.Rows.Add(highlight.Text, string.IsNullOrEmpty(highlight.Column) ? AnyColumn : highlight.Column, "");
-                gridHighlights.Rows[row].Cells["Colour"].Style.BackColor = System.Drawing.Color.FromArgb(highlight.A, highlight.R, highlight.G, highlight.B);
+                SetColour(gridHighlights.Rows[row].Cells["Colour"].Style, System.Drawing.Color.FromArgb(highlight.A, highlight.R, highlight.G, highlight.B));
             }
-            gridHighlights.CellContentClick += GridHighlights_CellContentClick;
+            gridHighlights.CellClick += GridHighlights_CellClick;
             Controls.Add(gridHighlights);
 
             DialogLayout.OkCancel(this, ButtonOK_Click);
         }
 
-        private void GridHighlights_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        private static void SetColour(DataGridViewCellStyle style, System.Drawing.Color colour)
+        {
+            style.BackColor = style.SelectionBackColor = colour;
+        }
+
+        private void GridHighlights_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0 || e.ColumnIndex != gridHighlights.Columns["Colour"].Index)
             {
@@ -57,7 +63,7 @@ namespace TelsaRio.UI
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
-                    style.BackColor = dialog.Color;
+                    SetColour(style, dialog.Color);
                 }
             }
         }

@@ -291,6 +291,13 @@ namespace TelsaRio.UI
             }
         }
 
+        public override void Refresh()
+        {
+            base.Refresh();
+            // under Mono a refresh reaches only the form's own children, not the grid within them
+            _gridCtrl.Refresh();
+        }
+
         public void AppPreferencesChanged()
         {
             _logger.Trace("Application preferences changed");
