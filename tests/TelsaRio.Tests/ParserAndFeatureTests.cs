@@ -173,6 +173,18 @@ namespace TelsaRio.Tests
                     Viewer.WaitFor(() => Headers(viewer.Active).Length == 4, "the separator parser's columns");
                     Assert.Equal(1, viewer.Active.LogFile.LogLines.ParserDef.SeverityColumn);
                     Assert.Equal("WARN", viewer.Active.LogFile.LogLines.RowColumnValue(1, 1, -1));
+
+                    // edit it again, then Cancel: the file's parser and the saved one keep their separator
+                    Viewer.OnDialog<ParsersForm>(dialog => Viewer.Button(dialog, "buttonEdit").PerformClick());
+                    Viewer.OnDialog<ParserWizard>(wizard =>
+                    {
+                        Viewer.Button(wizard, "buttonNext").PerformClick();
+                        Viewer.Controls(wizard).Single(c => c.Name == "textBoxSeparators").Text = " ";
+                        Viewer.Button(wizard, "buttonCancel").PerformClick();
+                    });
+                    viewer.Click("tsmiViewParsers");
+                    Assert.Equal("|", ((ParserColumnsSeparator)viewer.Active.LogFile.LogLines.ParserDef.Columns).Separators);
+                    Assert.Equal("|", ((ParserColumnsSeparator)parsers.Parsers.Single(p => p.ParserName == "pipes").Columns).Separators);
                 }
             }
             finally

@@ -23,6 +23,17 @@ namespace TelsaRio.UI
         public ParserWizard(Form owner, ParserDefinition parserDef)
         {
             _parserDef = parserDef;
+            // a copied definition shares its separator columns with the one it copies (the open file's, the saved
+            // parser): the wizard edits columns of its own, so that Cancel leaves those as they were
+            var shared = parserDef.Columns as ParserColumnsSeparator;
+            if (shared != null)
+            {
+                parserDef.ParserType = ParserDefinition.ParserTypes.Separator;
+                var own = (ParserColumnsSeparator)parserDef.Columns;
+                own.SetSeparators(shared.Separators, shared.LinePrefix, shared.LineSuffix, shared.QuotedStrings);
+                own.Columns.Clear();
+                own.Columns.AddRange(shared.Columns.Select(column => new ParserColumn(column)));
+            }
             var gridForm = owner as LogFileGridForm;
             var line = gridForm == null ? null : gridForm.LogFile.LogLines.LogLine(0, true);
             SampleLine = line == null ? string.Empty : line.FullLine;
