@@ -29,6 +29,13 @@ namespace TelsaRio.Tests
                 Viewer.RightClickCell(viewer.Active, 2, grid.ColOffsetFirstData + 3);
                 Viewer.ClickGridMenu(viewer.Active, "tsmiProperties");
                 Assert.Equal("message=failed beta", list.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + "=" + i.SubItems[1].Text).Last());
+
+                // a column without a name has the grid's name for it
+                viewer.Click("tsbViewUseBlankParser");
+                Viewer.WaitFor(() => Headers(viewer.Active).Length == 1, "the blank parser");
+                grid.Selection.SelectRowAndScrollIntoView(1);
+                Viewer.Pump();
+                Assert.Equal("Column1=" + TestFiles.NLogLines[1], list.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + "=" + i.SubItems[1].Text).Single());
             }
         }
 

@@ -35,7 +35,9 @@ namespace TelsaRio.UI
             var columns = lines.ParserDef.Columns.GetDisplayColumns();
             for (int i = 0; i < columns.Count; i++)
             {
-                _listView.Items.Add(new ListViewItem(new[] { columns[i].DisplayName, lines.RowColumnValue(row, i, -1) }));
+                // the name the grid's header shows ("Column" and a number for a column without a name)
+                string name = gridForm.GridCtrl.DataGridView.Columns[gridForm.GridCtrl.ColOffsetFirstData + i].HeaderText;
+                _listView.Items.Add(new ListViewItem(new[] { name, lines.RowColumnValue(row, i, -1) }));
             }
         }
     }
