@@ -69,9 +69,12 @@ namespace TelsaRio.Tests
                 viewer.Click("tsmiViewRefresh");
                 viewer.WaitForRows(3);
 
+                var tailLabel = Viewer.Field<StatusStrip>(viewer.Form, "statusStrip").Items[4];
+                Assert.Equal("Tail: Off", tailLabel.Text);
                 viewer.Click("tsbTailDisabled");
                 Assert.True(AppConfig.Instance.AppPreferencesConfig.FileMonitoringEnabled);
                 Assert.True(viewer.Item("tsbTail").Visible);
+                Assert.Equal("Tail: On", tailLabel.Text);
                 // each append is read as an append: the selected line stays selected
                 var grid = viewer.Active.GridCtrl;
                 grid.Selection.SelectRowAndScrollIntoView(1);

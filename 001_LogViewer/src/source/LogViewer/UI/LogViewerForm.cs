@@ -1033,6 +1033,7 @@ namespace TelsaRio.UI
                         = tsmiViewTailAutoscrollDisabled.Enabled
                             = tsbTailAutoscrollDisabled.Enabled
                                 = fileMonitoringEnabled && form != null;
+            LogViewerStatusBar.Update(statusStrip);
 
         }
 
