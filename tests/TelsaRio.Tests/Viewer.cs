@@ -93,9 +93,11 @@ namespace TelsaRio.Tests
         }
 
         /// <summary>A menu item or toolbar button of the main window, by its Name.</summary>
-        public ToolStripItem Item(string name)
+        public ToolStripItem Item(string name) => Item(Form, name);
+
+        public static ToolStripItem Item(Form form, string name)
         {
-            return Controls(Form).OfType<ToolStrip>().SelectMany(strip => Items(strip.Items)).Single(item => item.Name == name);
+            return Controls(form).OfType<ToolStrip>().SelectMany(strip => Items(strip.Items)).Single(item => item.Name == name);
         }
 
         public void Click(string name)

@@ -79,7 +79,7 @@ namespace TelsaRio.Tests
                 timer.Stop();
                 Viewer.Pump();
                 shown = Viewer.ColourShown(Viewer.Field<Panel>(form, "panelBasic"), new Point(10, 10));
-                ((ToolStripMenuItem)Viewer.Controls(form).OfType<MenuStrip>().Single().Items["tsmiFile"]).DropDownItems["tsmiFileExit"].PerformClick();
+                Viewer.Item(form, "tsmiFileExit").PerformClick();
             };
             timer.Start();
             Program.AppForm = null;
