@@ -98,6 +98,9 @@ namespace TelsaRio.Tests
             var grey = Color.FromArgb(128, 128, 128);
             Assert.NotEqual(grey, StartAndExit(TestFiles.Write("a", "b")));
             Assert.NotEqual(grey, StartAndExit());
+            // the splitter dragged to the top and saved there
+            AppConfig.Instance.AppPreferencesConfig.SplitterDistance = 25;
+            Assert.NotEqual(grey, StartAndExit(TestFiles.Write("a", "b")));
             Assert.InRange(AppConfig.Instance.AppPreferencesConfig.SplitterDistance, 1, 1000);
         }
     }

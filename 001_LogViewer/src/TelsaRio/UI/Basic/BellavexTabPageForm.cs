@@ -6,6 +6,7 @@ namespace TelsaRio.UI
     public class BellavexTabPageForm : BellavexForm
     {
         private BellavexTabPageUserControl _userControl;
+        private bool _visibleChanging;
 
         public void SetUserControl(BellavexTabPageUserControl userControl)
         {
@@ -30,6 +31,24 @@ namespace TelsaRio.UI
             if (_userControl != null)
             {
                 _userControl.UpdateContents(activatingTab);
+            }
+        }
+
+        protected override void OnVisibleChanged(System.EventArgs e)
+        {
+            // Mono: a form in a tab page that was 0 px high sets its bounds again while it is shown, which shows it again
+            if (_visibleChanging)
+            {
+                return;
+            }
+            _visibleChanging = true;
+            try
+            {
+                base.OnVisibleChanged(e);
+            }
+            finally
+            {
+                _visibleChanging = false;
             }
         }
 
