@@ -172,12 +172,19 @@ namespace TelsaRio.Tests
         [Fact]
         public void BasicVersionGatesShowTheirMessage()
         {
-            using (var viewer = new Viewer(TestFiles.Write("a", "b")))
+            using (var viewer = new Viewer(TestFiles.Write("c", "a", "d", "b")))
             {
-                var view = viewer.WaitForRows(2).GridCtrl.DataGridView;
-                typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(view, new object[] { new DataGridViewCellMouseEventArgs(4, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+                var gridForm = viewer.WaitForRows(4);
+                var grid = gridForm.GridCtrl;
+                grid.Selection.SelectRowAndScrollIntoView(2);
+                var header = grid.DataGridView.GetCellDisplayRectangle(grid.ColOffsetFirstData, -1, false);
+                Viewer.MouseClick(grid.DataGridView, MouseButtons.Left, header.X + 5, header.Y + 5);
                 Assert.Equal("Column Sorting is not available in this version. Upgrade today to enable this feature.", viewer.StatusText);
+                // the lines keep their order and the selection its line
+                Assert.Equal(new[] { 2 }, grid.Selection.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index));
+                Viewer.RightClickCell(gridForm, 2, grid.ColOffsetFirstData);
+                Viewer.ClickGridMenu(gridForm, "tsmiCopy");
+                Assert.Equal("d", Clipboard.GetText());
 
                 var print = viewer.Item("tsbFilePrint");
                 Assert.False(print.Enabled);

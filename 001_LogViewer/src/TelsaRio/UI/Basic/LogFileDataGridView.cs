@@ -57,6 +57,16 @@ namespace TelsaRio.UI
             }
         }
 
+        protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
+        {
+            // Mono sorts the rows of a virtual grid on a header click, Windows does not: there the click only raises its event
+            if (MonoFirstRow != null && e.Column.SortMode == DataGridViewColumnSortMode.Automatic)
+            {
+                e.Column.SortMode = DataGridViewColumnSortMode.Programmatic;
+            }
+            base.OnColumnAdded(e);
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             // Mono selects the row under a right click: keep a selection that the row is part of, as Windows does
