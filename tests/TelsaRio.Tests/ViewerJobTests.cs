@@ -75,28 +75,33 @@ namespace TelsaRio.Tests
                 Assert.True(AppConfig.Instance.AppPreferencesConfig.FileMonitoringEnabled);
                 Assert.True(viewer.Item("tsbTail").Visible);
                 Assert.Equal("Tail: On", tailLabel.Text);
-                // each append is read as an append: the selected line stays selected
+                // each append is read as an append: the selected line stays selected, the view where the user scrolled it
                 var grid = viewer.Active.GridCtrl;
-                grid.Selection.SelectRowAndScrollIntoView(1);
-                for (int rows = 4; rows <= 8; rows++)
+                File.AppendAllLines(path, Enumerable.Range(4, 57).Select(i => "line " + i));
+                viewer.WaitForRows(60);
+                grid.Selection.SelectRowAndScrollIntoView(2);
+                Viewer.Pump();
+                grid.DataGridView.FirstDisplayedScrollingRowIndex = 38;
+                for (int rows = 61; rows <= 65; rows++)
                 {
                     File.AppendAllText(path, "line " + rows + "\n");
                     viewer.WaitForRows(rows);
                     Viewer.Pump();
-                    Assert.Equal(new[] { 1 }, grid.Selection.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index));
+                    Assert.Equal(new[] { 2 }, grid.Selection.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index));
+                    Assert.Equal(38, grid.DataGridView.FirstDisplayedScrollingRowIndex);
                 }
 
                 viewer.Click("tsmiViewTailAutoscrollDisabled");
                 File.AppendAllText(path, "nine\nten\n");
-                viewer.WaitForRows(10);
-                Viewer.WaitFor(() => grid.Selection.SelectedRows.Count == 1 && grid.Selection.SelectedRows[0].Index == 9, "autoscroll");
+                viewer.WaitForRows(67);
+                Viewer.WaitFor(() => grid.Selection.SelectedRows.Count == 1 && grid.Selection.SelectedRows[0].Index == 66, "autoscroll");
 
                 viewer.Click("tsmiViewTailAutoscroll");
                 viewer.Click("tsbTail");
                 Assert.False(AppConfig.Instance.AppPreferencesConfig.FileMonitoringEnabled);
                 File.AppendAllText(path, "eleven\n");
                 Viewer.Pump(600);
-                Assert.Equal(10, grid.DataGridView.RowCount);
+                Assert.Equal(67, grid.DataGridView.RowCount);
             }
         }
 

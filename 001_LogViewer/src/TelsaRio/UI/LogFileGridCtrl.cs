@@ -553,13 +553,13 @@ namespace TelsaRio.UI
                 {
                     if (_dataGridView.RowCount > 0 && prevTopRowIndex >= 0 && prevTopRowIndex < _dataGridView.RowCount)
                     {
-                        _dataGridView.FirstDisplayedScrollingRowIndex = prevTopRowIndex;
                         _dataGridView.ClearSelection();
                         foreach (int row in rowsSelected)
                         {
                             this.Selection.SelectRow(row, false);
                         }
                         this.Selection.SelectRow(prevSelRowIndex, true);
+                        _dataGridView.FirstDisplayedScrollingRowIndex = prevTopRowIndex;
                     }
                 }
 
