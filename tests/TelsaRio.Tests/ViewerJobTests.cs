@@ -102,6 +102,15 @@ namespace TelsaRio.Tests
                 File.AppendAllText(path, "eleven\n");
                 Viewer.Pump(600);
                 Assert.Equal(67, grid.DataGridView.RowCount);
+
+                // a longer file put in its place (as log rotation does) is read anew, and so is that file cut short
+                File.Delete(path);
+                File.Move(TestFiles.Write(Enumerable.Range(1, 80).Select(i => "new " + i).ToArray()), path);
+                viewer.Click("tsmiViewRefresh");
+                viewer.WaitForRows(80);
+                File.WriteAllLines(path, new[] { "a", "b", "c" });
+                viewer.Click("tsmiViewRefresh");
+                viewer.WaitForRows(3);
             }
         }
 

@@ -144,7 +144,7 @@ namespace Bellavex.LogParser
                 if (fi.Exists)
                 {
                     _fileStream = new FileStream(FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
-                    _fileInfo = new FileInfo(FileName);
+                    _fileInfo = fi;
                     _bufferedStream = new BufferedStream(_fileStream);
                     if (_encoding != null)
                     {
@@ -224,11 +224,12 @@ namespace Bellavex.LogParser
                 try
                 {
                     // a new creation time tells a replaced file on Windows; elsewhere Mono gives the inode's change
-                    // time, which every append changes
+                    // time, which every append changes: there a file at the path longer than the one open is another
                     if (force ||
                         _fileInfo == null ||
                         (Environment.OSVersion.Platform == PlatformID.Win32NT && _fileInfo.CreationTime != fi.CreationTime) ||
-                        fi.Length < _fileInfo.Length)
+                        fi.Length < _fileInfo.Length ||
+                        fi.Length > _fileStream.Length)
                     {
                         OpenIfExists();
                         refreshedDataAvailable = true;
