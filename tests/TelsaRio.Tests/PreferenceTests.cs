@@ -55,10 +55,15 @@ namespace TelsaRio.Tests
 
                 var view = gridForm.GridCtrl.DataGridView;
                 Assert.Equal(Color.FromArgb(255, 10, 20, 30).ToArgb(), CellColourShown(view, 2, 0).ToArgb());
+                // the selected line shows its colours inverted: the dark highlight's white text as its background
+                gridForm.GridCtrl.Selection.SelectRowAndScrollIntoView(2);
+                Viewer.Pump();
+                Assert.Equal(Color.White.ToArgb(), CellColourShown(view, 2, 0).ToArgb());
                 viewer.Click("tsbHighlightsClearAll");
                 Assert.All(highlights.CopyHighlights, h => Assert.Equal(string.Empty, h.Text));
                 Viewer.Pump();
-                Assert.Equal(AppConfig.Instance.AppPreferencesConfig.ColorOddRows.ToArgb(), CellColourShown(view, 2, 0).ToArgb());
+                Assert.Equal(AppConfig.Instance.AppPreferencesConfig.ColorEvenRows.ToArgb(), CellColourShown(view, 1, 0).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), CellColourShown(view, 2, 0).ToArgb());
             }
         }
 

@@ -501,11 +501,14 @@ namespace TelsaRio.UI
             if (foreColor != _dataGridView.RowsDefaultCellStyle.SelectionForeColor)
             {
                 _dataGridView.RowsDefaultCellStyle.SelectionForeColor = foreColor;
+                // Mono repaints nothing for a change of the rows' style
+                _dataGridView.Invalidate();
             }
 
             if (backColor != _dataGridView.RowsDefaultCellStyle.SelectionBackColor)
             {
                 _dataGridView.RowsDefaultCellStyle.SelectionBackColor = backColor;
+                _dataGridView.Invalidate();
             }
 
         }
