@@ -91,16 +91,16 @@ namespace TelsaRio.Tests
         [Fact]
         public void StartExitStartShowsTheFilesAboveTheMdiClientArea()
         {
-            // a splitter distance saved from a taller window, and no saved window position
-            AppConfig.Instance.AppPreferencesConfig.SplitterDistance = 5000;
-            AppConfig.Instance.AppPreferencesConfig.ShowTabChart = true;
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Bellavex\FormSettings\LogViewerForm", false);
-            var grey = Color.FromArgb(128, 128, 128);
-            Assert.NotEqual(grey, StartAndExit(TestFiles.Write("a", "b")));
-            Assert.NotEqual(grey, StartAndExit());
             // the splitter dragged to the top and saved there
             AppConfig.Instance.AppPreferencesConfig.SplitterDistance = 25;
+            AppConfig.Instance.AppPreferencesConfig.ShowTabChart = true;
+            var grey = Color.FromArgb(128, 128, 128);
             Assert.NotEqual(grey, StartAndExit(TestFiles.Write("a", "b")));
+            // a splitter distance saved from a taller window, and no saved window position
+            AppConfig.Instance.AppPreferencesConfig.SplitterDistance = 5000;
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Bellavex\FormSettings\LogViewerForm", false);
+            Assert.NotEqual(grey, StartAndExit(TestFiles.Write("a", "b")));
+            Assert.NotEqual(grey, StartAndExit());
             Assert.InRange(AppConfig.Instance.AppPreferencesConfig.SplitterDistance, 1, 1000);
         }
     }
