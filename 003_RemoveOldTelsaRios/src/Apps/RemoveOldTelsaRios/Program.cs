@@ -12,35 +12,36 @@ namespace RemoveOldTelsaRios
         {
             var applicationsToRemove = new Dictionary<string, string>();
             // Finds all the TelsaRio versions installed on the customer computer so that they may be uninstalled before the current version is installed
-            RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall");
-            foreach (String subName in localKey.GetSubKeyNames())
+            using (RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall"))
             {
-                try
+                foreach (String subName in localKey.GetSubKeyNames())
                 {
-                    RegistryKey subKey = localKey.OpenSubKey(subName);
-                    
-                    if (subKey != null)
+                    try
                     {
-                        foreach (var valueName in subKey.GetValueNames())
+                        using (RegistryKey subKey = localKey.OpenSubKey(subName))
+                        if (subKey != null)
                         {
-                            if (Convert.ToString(subKey.GetValue("Publisher")).Equals("Bellavex Software, Inc.", StringComparison.OrdinalIgnoreCase))
+                            foreach (var valueName in subKey.GetValueNames())
                             {
-                                var appDisplayName = Convert.ToString(subKey.GetValue("DisplayName"));
-
-                                if (!appDisplayName.Contains("TelsaRio"))
+                                if (Convert.ToString(subKey.GetValue("Publisher")).Equals("Bellavex Software, Inc.", StringComparison.OrdinalIgnoreCase))
                                 {
-                                    break;
+                                    var appDisplayName = Convert.ToString(subKey.GetValue("DisplayName"));
+
+                                    if (!appDisplayName.Contains("TelsaRio"))
+                                    {
+                                        break;
+                                    }
+                                    applicationsToRemove[appDisplayName] = Convert.ToString(subKey.GetValue("UninstallString"));
                                 }
-                                applicationsToRemove[appDisplayName] = Convert.ToString(subKey.GetValue("UninstallString"));
                             }
+
                         }
+                    
+                    }
+                    catch (System.Exception)
+                    {
 
                     }
-                    
-                }
-                catch (System.Exception)
-                {
-
                 }
             }
 
@@ -66,7 +67,7 @@ namespace RemoveOldTelsaRios
             if (removeString.Contains("MsiExec.exe"))
             {
                 string exe = "MsiExec.exe";
-                processArgs = removeString.Substring("MsiExec.exe".Length, removeString.Length - "MsiExec.exe".Length);
+                processArgs = removeString.Substring(removeString.IndexOf("MsiExec.exe") + "MsiExec.exe".Length).TrimStart('"');
                 processArgs = processArgs + " /quiet";
                 using (Process process = Process.Start(new ProcessStartInfo(exe, processArgs)))
                 {
