@@ -33,6 +33,24 @@ namespace TelsaRio.Tests
                 Assert.Equal(new DateTime(2024, 1, 2, 10, 0, 2), f.LogLines.RowDateTime(1));
                 // the grid's severity icon comes from the library's resources
                 Assert.NotNull(AppConfig.Instance.AppPreferencesConfig.SeverityFilters.GetSeverityFilter(Cell(f, 1, 1)).GetFilterBitmap());
+                // a parser change resets the parsed lines: they are parsed again
+                f.LogLines.ResetLineColumnData();
+                Assert.Equal("ERROR", Cell(f, 1, 1));
+            }
+
+            // a quoted date that holds the separator, and an empty quoted value
+            sample = "\"2024-01-02 10:00:00.0000\" \"\" done";
+            def = new ParserDefinition { ParserName = "spaces" };
+            columns = (ParserColumnsSeparator)def.Columns;
+            columns.Input = sample;
+            columns.SetSeparators(" ", "", "", true);
+            columns.Columns[0].ColumnType = ParserColumn.ColumnTypes.DateTime;
+            def.SetColumnInfo();
+            using (var f = TestFiles.Load(TestFiles.Write(sample), def))
+            {
+                Assert.Equal(new DateTime(2024, 1, 2, 10, 0, 0), f.LogLines.RowDateTime(0));
+                Assert.Equal(string.Empty, Cell(f, 0, 1));
+                Assert.Equal("done", Cell(f, 0, 2));
             }
         }
 
@@ -64,6 +82,14 @@ namespace TelsaRio.Tests
                 Assert.Equal(new DateTime(2024, 1, 2, 10, 0, 0, 123), f.LogLines.RowDateTime(0));
                 Assert.Contains("java.lang.Exception", Cell(f, 1, def.MessageColumnIndex));
             }
+
+            // the NLog format parser keeps the rest of a line that lacks a column's separator
+            var nlog = new NLogParser();
+            nlog.LogFormatString("${level}|${message}");
+            var values = new List<string>();
+            var separators = new List<string>();
+            nlog.Parse("no separator", ref values, ref separators);
+            Assert.Equal(new[] { "no separator", "" }, values);
         }
 
         [Fact]
@@ -82,6 +108,7 @@ namespace TelsaRio.Tests
                 TestFiles.Apply(f, () => f.Filters.ApplyFilter(set));
                 Assert.Equal(1, f.LogLines.RowCountFiltered);
                 Assert.Equal("done alpha", Cell(f, 0, 3));
+                Assert.Equal(new DateTime(2024, 1, 2, 10, 0, 3), f.LogLines.RowDateTime(2, true));
 
                 // the severity buttons hide a level with a NotContains filter on the severity column
                 var severity = new FilterSet();
@@ -97,6 +124,24 @@ namespace TelsaRio.Tests
                 Assert.Equal(3, f.LogLines.RowCountFiltered);
                 Assert.Equal(0, f.Filters.RedoFilterCount);
             }
+
+            // lines that a refresh brings while a filter runs are held back, then filtered with the next refresh
+            var path = TestFiles.Write(Enumerable.Range(0, 20000).Select(i => TestFiles.NLogLines[0] + (i % 2 == 0 ? " keep" : "")).ToArray());
+            using (var f = TestFiles.Load(path, TestFiles.NLogParser()))
+            {
+                var keep = new FilterSet();
+                keep.Add(new FilterString(3, "keep", Filter.CompareTypes.Contains, Filter.AndOrTypes.And, true));
+                TestFiles.Apply(f, () =>
+                {
+                    f.Filters.ApplyFilter(keep);
+                    File.AppendAllLines(path, new[] { TestFiles.NLogLines[0] + " keep", TestFiles.NLogLines[0] });
+                    f.Refresh();
+                });
+                File.AppendAllLines(path, new[] { TestFiles.NLogLines[0] + " keep" });
+                f.Refresh();
+                Assert.Equal(20003, f.LogLines.RowCount);
+                Assert.Equal(10002, f.LogLines.RowCountFiltered);
+            }
         }
 
         [Fact]
@@ -110,6 +155,8 @@ namespace TelsaRio.Tests
                 Assert.Equal(-1, search.Find(0, "ALPHA", false, false, true, false, false));
                 Assert.Equal(-1, search.Find(4, "alpha", false, false, true, false, false));
                 Assert.Equal(2, search.FindClosestDateRow(new DateTime(2024, 1, 2, 10, 0, 2)));
+                Assert.Equal(2, search.Find(0, "^fail.*BETA$", true, false, true, true, false));
+                Assert.Equal(-1, search.Find(0, "^fail.*BETA$", false, false, true, true, false));
             }
         }
 
@@ -133,6 +180,10 @@ namespace TelsaRio.Tests
                 Assert.Equal("01.5000", f.LogLines.GetDeltaValue(1));
                 Assert.Equal("01:00.0000", f.LogLines.GetDeltaValue(4));
             }
+            using (var f = TestFiles.Load(TestFiles.Write(TestFiles.NLogLines[0], "2024-01-03 12:00:00.0000|INFO|App.Main|a day later"), TestFiles.NLogParser()))
+            {
+                Assert.Equal("1.02:00:00.0000", f.LogLines.GetDeltaValue(1));
+            }
         }
 
         [Fact]
@@ -142,6 +193,12 @@ namespace TelsaRio.Tests
             var parser = TestFiles.NLogParser();
             parser.ParserName = "round trip";
             config.ParserDefinitions.SetParserDefinition(parser, true);
+            var tabbed = new ParserDefinition { ParserName = "tabbed" };
+            var columns = (ParserColumnsSeparator)tabbed.Columns;
+            columns.Input = "a;\tINFO;\tb";
+            columns.SetSeparators(";\t", "", "", false);
+            columns.Columns[1].ColumnType = ParserColumn.ColumnTypes.Severity;
+            config.ParserDefinitions.SetParserDefinition(tabbed, false);
             var filters = new FilterSet { Name = "errors only" };
             filters.Add(new FilterString(1, "ERROR", Filter.CompareTypes.Equal, Filter.AndOrTypes.And, true));
             config.FilterSets.SetFilterSet(filters);
@@ -159,6 +216,9 @@ namespace TelsaRio.Tests
             var readParser = read.ParserDefinitions.GetDefaultParserDef("x.log");
             Assert.Equal(TestFiles.NLogPattern, readParser.PatternString);
             Assert.Equal(1, readParser.SeverityColumn);
+            var readTabbed = read.ParserDefinitions.Parsers.Single(p => p.ParserName == "tabbed");
+            Assert.Equal(";\t", ((ParserColumnsSeparator)readTabbed.Columns).Separators);
+            Assert.Equal(1, readTabbed.SeverityColumn);
             var readFilter = (FilterString)((FilterSet)read.FilterSets.GetFilterSet("errors only")).Cast<Filter>().Single();
             Assert.Equal("ERROR", readFilter.Value);
             Assert.Equal("/tmp/a.log", read.AppPreferencesConfig.FilesMRUList.CopyList.First());

@@ -65,6 +65,10 @@ namespace TelsaRio.Tests
                 Assert.Equal(AppConfig.Instance.AppPreferencesConfig.ColorEvenRows.ToArgb(), CellColourShown(view, 1, 0).ToArgb());
                 Assert.Equal(Color.Black.ToArgb(), CellColourShown(view, 2, 0).ToArgb());
             }
+            // a highlight added for one column keeps that column
+            var set = new HighlightSet();
+            Assert.True(set.AddHighlight("two", "message"));
+            Assert.Equal("message", set.CopyHighlights.Single(h => h.Text == "two").Column);
         }
 
         [Fact]

@@ -338,7 +338,7 @@ namespace Bellavex.LogParser
         /// <returns>Return hashcode</returns>
         public override int GetHashCode()
         {
-            int hashCode = _filters.GetHashCode();
+            int hashCode = 0;
 
             foreach (Filter filter in _filters)
             {

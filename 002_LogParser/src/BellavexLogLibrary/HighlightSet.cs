@@ -102,6 +102,7 @@ namespace Bellavex.LogParser
                 if (dup == false && newHighlight != null)
                 {
                     newHighlight.Text = value;
+                    newHighlight.Column = colName;
                     added = true;
                 }
             }
@@ -159,7 +160,7 @@ namespace Bellavex.LogParser
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return String.Format("{0}-{1}", Name, _highlights.Count).GetHashCode();
         }
 
         public static bool operator ==(HighlightSet left, HighlightSet right)

@@ -184,7 +184,7 @@ namespace Bellavex.LogParser
             if (_linesAddedByRefresh.Count > 0 && !_threadFilterManager.ApplyingFilter)
             {
                 var linesToAdd = new List<Line>();
-                foreach (var line in lines)
+                foreach (var line in _linesAddedByRefresh)
                 {
                     if (Filters.CopyFilters().IsLogLineIncluded(LogLines, _logLines.ParserDef, line, _logLines.ParserDef.DateTimeFormat))
                     {

@@ -217,7 +217,7 @@ namespace Bellavex.LogParser
         
         public override int GetHashCode()
         {
-            int hashCode = _filters.GetHashCode();
+            int hashCode = 0;
             foreach (Filter f in _filters)
             {
                 hashCode += f.GetHashCode();

@@ -18,7 +18,7 @@ namespace Bellavex.LogParser
             char[] delimiters = { '{', '}', };
             Format = format.Trim();
             StringBuilder sb = new StringBuilder(Format);
-            string[] tokens = format.Split('$');
+            string[] tokens = Format.Split('$');
             if (sb[0] != '$')
                 startsWithSeparator = true;
             for (int i = 0; i < tokens.Length; i++)
@@ -65,13 +65,15 @@ namespace Bellavex.LogParser
                         nidx = tline.IndexOf(nlogFlds[i].Separator);
                     else
                         nidx = nlogFlds[i].Width;
+                    if (nidx == -1 || nidx > tline.Length)
+                        nidx = tline.Length;
                     if (i == nlogFlds.Count - 1)
                         val = tline;
                     else
                         val = tline.Substring(0, nidx);
                     value.Add(val);
                     valueSeps.Add(nlogFlds[i].Separator);
-                    tline = tline.Substring(nidx + fieldSeps[i].Length);
+                    tline = tline.Substring(Math.Min(nidx + fieldSeps[i].Length, tline.Length));
                 }
             }
         }

@@ -164,6 +164,7 @@ namespace Bellavex.LogParser
 
         public void XmlWrite()
         {
+            System.Xml.XmlTextWriter writer = null;
             try
             {
                 //Backup the old file.
@@ -172,7 +173,7 @@ namespace Bellavex.LogParser
                 {
                     System.IO.File.Copy(AppPreferencesFile,AppPreferencesFile + ".backup",true);
                 }
-                System.Xml.XmlTextWriter writer = new System.Xml.XmlTextWriter(AppPreferencesFile, null);
+                writer = new System.Xml.XmlTextWriter(AppPreferencesFile, null);
 
                 writer.Formatting = System.Xml.Formatting.Indented;
                 writer.WriteStartDocument();
@@ -218,12 +219,15 @@ namespace Bellavex.LogParser
                     writer.WriteEndElement();
                 }
                 writer.WriteEndElement();
-
-                writer.Close();
             }
             catch (Exception ex)
             {
                 _logger.Error(@"Error occurred saving config file: " + ex.ToString());
+            }
+            finally
+            {
+                if (writer != null)
+                    writer.Close();
             }
         }
     }

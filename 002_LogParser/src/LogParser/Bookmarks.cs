@@ -66,7 +66,7 @@ namespace Bellavex.LogParser
             }
             foreach(var lineNumber in lineNumbers)
             {
-                ToggleOnLineNumber(lineNumber);
+                SetOnLine(lineNumber);
             }
         }
 

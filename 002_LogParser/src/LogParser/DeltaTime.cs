@@ -47,9 +47,10 @@ namespace Bellavex.LogParser
             }
 
             //////////////////////////////////////////
-            // { optional \- } hh \: mm \: ss \.fffff
+            // { optional \- } { optional d \. } hh \: mm \: ss \.fffff
 
             string neg = "";
+            string dd = "";
             string hh = "";
             string mm = "";
             string ss = "";
@@ -70,13 +71,17 @@ namespace Bellavex.LogParser
                 neg = "\\-";
                 timeSpan = timeSpan.Negate();
             }
-            if (timeSpan.Hours >= 1)
+            if (timeSpan.Days >= 1)
+            {
+                dd = "d\\.";
+            }
+            if (timeSpan.TotalHours >= 1)
             {
                 hh = "hh";
             }
             if (timeSpan.TotalMinutes >= 1)
             {
-                mm = (timeSpan.Hours >= 1) ? "\\:mm" : "mm";
+                mm = (timeSpan.TotalHours >= 1) ? "\\:mm" : "mm";
             }
             if (timeSpan.TotalSeconds >= 1)
             {
@@ -87,7 +92,7 @@ namespace Bellavex.LogParser
             //////////////////////////////////////////
 
 
-            var deltaString = string.Format(@"{0}{1}{2}{3}{4}", neg, hh, mm, ss, fffff);
+            var deltaString = string.Format(@"{0}{1}{2}{3}{4}{5}", neg, dd, hh, mm, ss, fffff);
             Trace.WriteLine(timeSpan.ToString(deltaString));
             return timeSpan.ToString(deltaString);
         }

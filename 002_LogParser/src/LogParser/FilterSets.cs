@@ -74,7 +74,7 @@ namespace Bellavex.LogParser
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return FilterSetList.Count;
         }
 
         public static bool operator ==(FilterSets<T> left, FilterSets<T> right)

@@ -90,7 +90,7 @@ namespace Bellavex.LogParser
         public void Select(string name)
         {
             var item = Item(name);
-            if (item != null)
+            if (item != null && Exists(name))
                 SaveAsDefault(item);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using NLog;
 
 namespace Bellavex.LogParser
@@ -63,6 +64,7 @@ namespace Bellavex.LogParser
         lock (_lockObject)
         {
           _columnOffsets = null;
+          _processed = false;
         }
       }
     }
@@ -150,8 +152,9 @@ namespace Bellavex.LogParser
         var s = string.Empty;
         if (_columnOffsets[column * 2] < FullLine.Length)
         {
-          var end = _columnOffsets[column * 2 + 1] >= FullLine.Length ? FullLine.Length : _columnOffsets[column * 2 + 1];
-          s = FullLine.Substring(_columnOffsets[column * 2], end);
+          var remaining = FullLine.Length - _columnOffsets[column * 2];
+          var length = _columnOffsets[column * 2 + 1] >= remaining ? remaining : _columnOffsets[column * 2 + 1];
+          s = FullLine.Substring(_columnOffsets[column * 2], length);
           if (!showWhitespace && (numOfCols > 1))
             s = s.Trim();
         }
@@ -178,7 +181,9 @@ namespace Bellavex.LogParser
       var numOfCols = logLines.ParserDef.Columns.Columns.Count > 0 ? logLines.ParserDef.Columns.Columns.Count : 1;
       for (var column = 0; column < numOfCols; ++column)
       {
-        if (found = StringHelper.Find(ColumnValue(logLines, column, -1), value, ignoreCase, wholeWord))
+        if (found = regularExpression
+              ? Regex.IsMatch(ColumnValue(logLines, column, -1), value, ignoreCase ? RegexOptions.IgnoreCase : RegexOptions.None)
+              : StringHelper.Find(ColumnValue(logLines, column, -1), value, ignoreCase, wholeWord))
           break;
       }
       return found;

@@ -56,6 +56,7 @@ namespace Bellavex.LogParser
     public void SetSeverityFilters(List<SeverityFilter> list)
     {
       _severityFilters = list != null ? list : new List<SeverityFilter>();
+      _colors = null;
       AddDefaultsIfListIsEmpty();
     }
 
@@ -211,6 +212,7 @@ namespace Bellavex.LogParser
       {
         XmlNode severityFiltersNode = null;
         _severityFilters.Clear();
+        _colors = null;
         if ((severityFiltersNode = parentNode.SelectSingleNode(NodeSeverityFilters)) != null)
         {
           foreach (XmlNode node in severityFiltersNode)

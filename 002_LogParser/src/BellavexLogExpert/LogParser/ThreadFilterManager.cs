@@ -53,8 +53,8 @@ namespace Bellavex.LogParser
           _threadFilter.RequestStop();
           _threadFilter = null;
         }
-        _threadFilter = new ThreadFilter(_logFile.LogLines, lines, filterSet.Copy());
-        _threadFilter.OnNotifyAction += FilterNotify;
+        var threadFilter = _threadFilter = new ThreadFilter(_logFile.LogLines, lines, filterSet.Copy());
+        _threadFilter.OnNotifyAction += action => FilterNotify(threadFilter, action);
         _threadFilter.Start();
         Thread.Sleep(10);   // give the filter thread a chance to startup. 
         return true;
@@ -75,11 +75,11 @@ namespace Bellavex.LogParser
 
     /// <summary>
     /// Callback that is fired from the filter thread - the filtered
-    /// lines are passed on to the event handlers here.
+    /// lines of that thread are passed on to the event handlers here.
     /// </summary>
-    private void FilterNotify(ThreadWorker.NotifyType action)
+    private void FilterNotify(ThreadFilter threadFilter, ThreadWorker.NotifyType action)
     {
-      OnFilterAppliedEvent(action, _threadFilter.ExtractLogLines());
+      OnFilterAppliedEvent(action, threadFilter.ExtractLogLines());
     }
     #endregion
   }

@@ -51,16 +51,17 @@ namespace Bellavex.LogParser
         _threadLoadFile.RequestStop();
         _threadLoadFile = null;
       }
-      _threadLoadFile = new ThreadLoadFile(reader);
-      _threadLoadFile.OnNotifyAction += ThreadLoadFile_OnNotifyAction;
+      var threadLoadFile = _threadLoadFile = new ThreadLoadFile(reader);
+      _threadLoadFile.OnNotifyAction += action => ThreadLoadFile_OnNotifyAction(threadLoadFile, action);
       _threadLoadFile.Start();
     }
 
     /// <summary>
     /// Callback that is fired when the loading thread does something.
     /// </summary>
+    /// <param name="threadLoadFile">The loading thread that notifies.</param>
     /// <param name="action"></param>
-    private void ThreadLoadFile_OnNotifyAction(ThreadWorker.NotifyType action)
+    private void ThreadLoadFile_OnNotifyAction(ThreadLoadFile threadLoadFile, ThreadWorker.NotifyType action)
     {
       var finishedLoading = false;
       if (action == ThreadWorker.NotifyType.Aborted)
@@ -76,7 +77,7 @@ namespace Bellavex.LogParser
           finishedLoading = true;
         }
       }
-      OnLoadFileCompleteEvent(_threadLoadFile.ExtractLogLines(), finishedLoading);
+      OnLoadFileCompleteEvent(threadLoadFile.ExtractLogLines(), finishedLoading);
     }    
   }
 }

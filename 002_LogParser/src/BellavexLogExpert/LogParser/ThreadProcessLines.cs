@@ -39,7 +39,8 @@ namespace Bellavex.LogParser
           {
             break;
           }
-          processedCount = maxLineCount;
+          if (processedCount < maxLineCount)
+            System.Threading.Thread.Sleep(100);   // a line not there yet: wait for it, then go on from it
           maxLineCount = _logFile.LogLines.RowCount;
         }
       }

@@ -138,7 +138,7 @@ namespace Bellavex.LogParser
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return String.Format("{0}-{1}", ColumnValue, DisplayName).GetHashCode();
         }
 
         public static bool operator ==(ParserColumn left, ParserColumn right)

@@ -174,7 +174,7 @@ namespace Bellavex.LogParser
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return String.Format("{0}-{1}", ParserName, ParserType).GetHashCode();
         }
 
         public static bool operator ==(ParserDefinition left, ParserDefinition right)
@@ -223,6 +223,8 @@ namespace Bellavex.LogParser
         public void SetColumnInfo()
         {
             TimeColumnIndex = DateColumnIndex = DateTimeColumnIndex = SeverityColumn = -1;
+            _messageColumnComputed = false;
+            _messageColumnIndex = -1;
             for (int i = 0; i < Columns.Columns.Count; i++)
             {
                 switch (Columns.Columns[i].ColumnType)
@@ -350,6 +352,7 @@ namespace Bellavex.LogParser
                     {
                         (Columns as ParserColumnsSeparator).XmlRead(columns);
                     }
+                    SetColumnInfo();
                 }
 
                 // kick-off parser setup from pattern -- this depends on columns being read (for types)

@@ -142,11 +142,13 @@ namespace Bellavex.LogParser
             ConfigType = configType;
             _loggerConfigString = configString;
             _logConfigLine.CreateColumnsBasedLoggerConfigString(this);
+            SetColumnInfo();
         }
         public void SetLineSeparators(string separators, string separatorsStart, string separatorsEnd)
         {
             ConfigType = Config.ConfigTypes.Separator;
             _logConfigLine.SetSeparators(separators, separatorsStart, separatorsEnd);
+            SetColumnInfo();
         }
         #region XML IO
         public void XmlRead(XmlNode parentNode)
@@ -165,6 +167,7 @@ namespace Bellavex.LogParser
                 {
                     _logConfigLine.XmlRead(node);
                 }
+                SetColumnInfo();
             }
             catch (System.Exception ex)
             {

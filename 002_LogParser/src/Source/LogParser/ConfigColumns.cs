@@ -43,8 +43,8 @@ namespace Bellavex.LogParser
     private LoggerColumnTypes _loggerColumnType = LoggerColumnTypes.Generic;
     public LoggerColumnTypes LoggerColumnType
     {
-      get;
-      private set;
+      get { return _loggerColumnType; }
+      private set { _loggerColumnType = value; }
     }
 
     private string _input = "";
@@ -717,11 +717,11 @@ namespace Bellavex.LogParser
       int lineSegmentLen = 0;
       if (columnIndex == _columns.Count - 1)
       {
-        lineSegmentLen = line.Length - columnOffset - _columns[columnIndex]._loggerSeparatorTrailing.Length;
+        lineSegmentLen = Math.Max(0, line.Length - columnOffset - _columns[columnIndex]._loggerSeparatorTrailing.Length);
       }
       else
       {
-        int searchTrailingSepIdx = line.IndexOf(_columns[columnIndex]._loggerSeparatorTrailing, startOffset);
+        int searchTrailingSepIdx = startOffset > line.Length ? -1 : line.IndexOf(_columns[columnIndex]._loggerSeparatorTrailing, startOffset);
         if (searchTrailingSepIdx == -1)
         {
           success = false;
@@ -820,6 +820,8 @@ namespace Bellavex.LogParser
               _separators += " ";
             }
           }
+          _ignoreSeparatorStart = (_separators == _separatorsStart || string.IsNullOrEmpty(_separatorsStart));
+          _ignoreSeparatorEnd = (_separators == _separatorsEnd || string.IsNullOrEmpty(_separatorsEnd));
           XmlHelper.FirstChildValue(nodeConfigCol, _nodeDisplayName, ref _displayName);
           XmlHelper.FirstChildValue(nodeConfigCol, _nodeVisible, ref _visible);
           XmlHelper.FirstChildValue(nodeConfigCol, _nodeColumnWidth, ref _columnDisplayWidth);
@@ -874,18 +876,19 @@ namespace Bellavex.LogParser
         // Check for tab separator
         bool tabSeparator = false;
         int spaceSeparator = 0;
-        if (_separators.Contains("\t"))
+        string separators = _separators;
+        if (separators.Contains("\t"))
         {
           tabSeparator = true;
-          _separators.Replace("\t", "");
+          separators = separators.Replace("\t", "");
         }
-        if (_separators.Replace(" ", "") == "")
+        if (separators.Replace(" ", "") == "")
         {
-          spaceSeparator = _separators.Length;
+          spaceSeparator = separators.Length;
         }
 
         textWriter.WriteStartElement(_nodeConfigCol);
-        XmlHelper.AddNode(textWriter, _nodeSeparators, _separators);
+        XmlHelper.AddNode(textWriter, _nodeSeparators, separators);
         XmlHelper.AddNode(textWriter, _nodeSeparatorsStart, _separatorsStart);
         XmlHelper.AddNode(textWriter, _nodeSeparatorsEnd, _separatorsEnd);
         XmlHelper.AddNode(textWriter, _nodeTabSeparator, (tabSeparator ? 1 : 0).ToString());

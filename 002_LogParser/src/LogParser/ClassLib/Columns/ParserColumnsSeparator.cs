@@ -130,10 +130,10 @@ namespace Bellavex.LogParser
          //remove quotes from text if present
          if (this.QuotedStrings && value.Length >= 2)
          {
-            value = value.Replace("\"\"", "\"");
-
             if ((value[0] == '\"') && (value[value.Length - 1] == '\"') && value.Length >= 2) //also make sure before [0] .. there is something
                value = value.Substring(1, value.Length - 2);
+
+            value = value.Replace("\"\"", "\"");
          }
       }
 
@@ -260,7 +260,7 @@ namespace Bellavex.LogParser
 
          bool loopSep = true;
 
-         for (int currentColumnIndex = 0; currentColumnIndex < _columns.Count; currentColumnIndex++)
+         for (int currentColumnIndex = 0; currentColumnIndex < _columns.Count && loopSep; currentColumnIndex++)
          {
             var foundSepartorInTextString = true;
             do
@@ -276,8 +276,9 @@ namespace Bellavex.LogParser
                   this.LineColumnValuesDidNotFindSeparator(line, ref arrayColOffsets, currentColumnIndex, ref colOffset);
                }
 
-               if (parserDef.DateTimeColumnIndex == currentColumnIndex || parserDef.DateColumnIndex == currentColumnIndex ||
-                   parserDef.TimeColumnIndex == currentColumnIndex)
+               if (!foundSepartorInTextString &&
+                   (parserDef.DateTimeColumnIndex == currentColumnIndex || parserDef.DateColumnIndex == currentColumnIndex ||
+                    parserDef.TimeColumnIndex == currentColumnIndex))
                {
                   var dateCol = line.Substring(arrayColOffsets[currentColumnIndex * 2],
                      arrayColOffsets[currentColumnIndex * 2 + 1]).Trim();
@@ -685,22 +686,23 @@ namespace Bellavex.LogParser
          {
             bool separatorTab = false;
             int spaceSeparator = 0;
+            string separators = this.Separators;
 
-            if (this.Separators.Contains("\t"))
+            if (separators.Contains("\t"))
             {
                separatorTab = true;
-               this.Separators.Replace("\t", "");
+               separators = separators.Replace("\t", "");
             }
 
-            string chk = this.Separators.Replace(" ", "");
+            string chk = separators.Replace(" ", "");
             if (chk == "")
             {
-               spaceSeparator = this.Separators.Length;
+               spaceSeparator = separators.Length;
             }
 
             textWriter.WriteStartElement(NodeConfigCol);
             {
-               XmlHelper.AddNode(textWriter, NodeSeparators, this.Separators);
+               XmlHelper.AddNode(textWriter, NodeSeparators, separators);
                XmlHelper.AddNode(textWriter, NodeSeparatorsStart, this.LinePrefix);
                XmlHelper.AddNode(textWriter, NodeSeparatorsEnd, this.LineSuffix);
                XmlHelper.AddNode(textWriter, NodeQuotedStrings, this.QuotedStrings ? 1.ToString() : 0.ToString());

@@ -212,7 +212,7 @@ namespace Bellavex.LogParser
         {
             DateTime? dt = null;
 
-            if ((rowIndexFiltered < RowCountFiltered) && (rowIndexFiltered != -1))
+            if ((rowIndexFiltered < (bypassFilter ? RowCount : RowCountFiltered)) && (rowIndexFiltered != -1))
             {
                 var logLine = LogLine(rowIndexFiltered, bypassFilter);
                 if (logLine != null)

@@ -217,7 +217,7 @@ namespace Bellavex.LogParser
             if (_reader == null)
             {
                 OpenIfExists();
-                refreshedDataAvailable = true;
+                refreshedDataAvailable = _reader != null;
             }
             else
             {
@@ -232,7 +232,7 @@ namespace Bellavex.LogParser
                         fi.Length > _fileStream.Length)
                     {
                         OpenIfExists();
-                        refreshedDataAvailable = true;
+                        refreshedDataAvailable = _reader != null;
                     }
                     else
                     {

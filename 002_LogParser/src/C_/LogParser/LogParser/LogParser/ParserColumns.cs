@@ -70,7 +70,7 @@ namespace Bellavex.LogParser
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Columns.Count;
         }
 
         public static bool operator ==(ParserColumns left, ParserColumns right)
