@@ -303,15 +303,17 @@ namespace TelsaRio.UI
         private int LastDisplayedColIndex(ILogFile logFile)
         {
             int displayIndex = 0;
+            int columnIndex = 0;
             for (int i = 0; i < _logFileGridCtrl.DataGridView.Columns.Count; i++)
             {
                 DataGridViewColumn column = _logFileGridCtrl.DataGridView.Columns[i];
                 if (column.Visible && column.DisplayIndex > displayIndex)
                 {
-                    displayIndex = column.Index;
+                    displayIndex = column.DisplayIndex;
+                    columnIndex = column.Index;
                 }
             }
-            return displayIndex;
+            return columnIndex;
         }
 
         protected int CalculateCellWidth(string value)

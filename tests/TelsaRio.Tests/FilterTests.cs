@@ -87,6 +87,27 @@ namespace TelsaRio.Tests
                 viewer.Click("tsmiFilterEdit");
                 viewer.WaitForRows(5);
             }
+
+            // a filter on the second of two columns of one name stays on it when the dialog's OK is pressed
+            var twoLoggers = new ParserDefinition { ParserName = "two loggers" };
+            twoLoggers.SetParser(ParserDefinition.ParserTypes.NLog, "${longdate}|${logger}|${logger}|${message}");
+            var path = TestFiles.Write("2024-01-02 10:00:00.0000|A|B|first", "2024-01-02 10:00:01.0000|B|A|second");
+            using (TestFiles.DefaultNLogParser())
+            {
+                AppConfig.Instance.ParserDefinitions.SetParserDefinition(twoLoggers, true);
+                using (var viewer = new Viewer(path))
+                {
+                    var gridForm = viewer.WaitForRows(2);
+                    var second = new FilterSet();
+                    second.Add(new FilterString(2, "B", Filter.CompareTypes.Equal, Filter.AndOrTypes.And, true));
+                    gridForm.GridCtrl.FilterApply(second);
+                    WaitForMessages(gridForm, "first");
+                    Viewer.OnDialog<FilterForm>(dialog => Viewer.Field<Button>(dialog, "buttonOK").PerformClick());
+                    viewer.Click("tsmiFilterEdit");
+                    Viewer.Pump();
+                    WaitForMessages(gridForm, "first");
+                }
+            }
         }
 
         [Fact]

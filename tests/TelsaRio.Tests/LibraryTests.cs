@@ -141,6 +141,7 @@ namespace TelsaRio.Tests
                 f.Refresh();
                 Assert.Equal(20003, f.LogLines.RowCount);
                 Assert.Equal(10002, f.LogLines.RowCountFiltered);
+                Assert.Equal(20002, f.LogLines.GetLineNumberOfRow(10001));
             }
         }
 

@@ -24,6 +24,8 @@ namespace TelsaRio.Tests
                 Assert.Equal(new[] { files[1] }, viewer.GridForms.Select(f => f.LogFile.FileName));
                 viewer.Click("tsmiWindowCloseAll");
                 Assert.Empty(viewer.GridForms);
+                // a click on the tabs' strip with no tab left
+                Viewer.MouseClick(viewer.TopTabs, MouseButtons.Left, 10, 10);
             }
 
             AppConfig.Instance.AppPreferencesConfig.OpenLastFileOnStartup = true;

@@ -334,6 +334,7 @@ namespace TelsaRio.LogViewer
                     {
                         _separators += "\t";
                     }
+                    _separatorsCharArray = _separators.ToCharArray();
                     XmlHelper.FirstChildValue(nodeConfigCol, _nodeDisplayName, ref _displayName);
                     XmlHelper.FirstChildValue(nodeConfigCol, _nodeVisible, ref _visible);
                     XmlHelper.FirstChildValue(nodeConfigCol, _nodeColumnWidth, ref _columnDisplayWidth);

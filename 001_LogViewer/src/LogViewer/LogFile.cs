@@ -250,7 +250,7 @@ namespace TelsaRio.LogViewer
       {
         _loadingFile = false;
         StartDeltaThread();
-        StartFilterThread(null);
+        StartFilterThread(_logFilters);
       }
       OnNotifyLoad(action == ThreadWorker.NotifyType.Finished ? 1 : 0);
     }
@@ -328,8 +328,8 @@ namespace TelsaRio.LogViewer
       // new process/thread combination so default to no value
       if (LogConfig.DateColumn != -1)
       {
-        string processThread = LogConfig.ProcessIdColumn.ToString()
-                             + LogConfig.ThreadIdColumn.ToString();
+        string processThread = (LogConfig.ProcessIdColumn != -1 ? line.ColumnValue(LogConfig.ProcessIdColumn) : "")
+                             + "/" + (LogConfig.ThreadIdColumn != -1 ? line.ColumnValue(LogConfig.ThreadIdColumn) : "");
         string oldDate = "";
         string newDate = line.ColumnValue(LogConfig.DateColumn);
         if (processThreadMap.ContainsKey(processThread))
@@ -352,9 +352,9 @@ namespace TelsaRio.LogViewer
           {
             TimeSpan timeMod = new TimeSpan(0);
             timeMod = dateNew.Subtract(dateOld);
-            if (timeMod.Hours > 0)
+            if (timeMod.TotalHours >= 1)
             {
-              delta = timeMod.Hours + ":" + timeMod.Minutes + ":" + timeMod.Seconds + ":" + timeMod.Milliseconds;
+              delta = (int)timeMod.TotalHours + ":" + timeMod.Minutes + ":" + timeMod.Seconds + ":" + timeMod.Milliseconds;
             }
             else if (timeMod.Minutes > 0)
             {
@@ -709,7 +709,7 @@ namespace TelsaRio.LogViewer
         // calculate deltas for new rows only
         int logCount = _logLines.Count;
         LogLine log = null;
-        for (int i = 0; i < logCount; i++)
+        for (int i = _rowDeltas.Count; i < logCount; i++)
         {
           lock (_lockObject)
           {
@@ -725,6 +725,7 @@ namespace TelsaRio.LogViewer
           }
           // this will calculate the log line on any new row added
           log.ProcessLine();
+          CalculateTimeDelta(log, ref _deltaSet, ref _rowDeltas);
 
           if (shouldStop)
           {
@@ -894,7 +895,7 @@ namespace TelsaRio.LogViewer
       }
       else
       {
-        for (int i = 0; i < RowCountFiltered; i++)
+        for (int i = 0; i < _rowsFiltered.Count; i++)
         {
           if (lineNumber == _rowsFiltered[i])
           {

@@ -98,6 +98,7 @@ namespace TelsaRio.LogViewer
             catch (Exception ex)
             {
                 _logger.Error("Error occurred processing config file: " + ex.ToString());
+                _severityFilters.Clear();
             }
 
             try

@@ -78,6 +78,9 @@ namespace TelsaRio.UI
             {
                 val = column < _displayColumns.Count ? _displayColumns[column].DisplayName : "";
                 if (string.IsNullOrEmpty(val)) val = "Column " + ((column + 1).ToString());
+                // a name that several columns share is listed with a number for the later ones
+                foreach (var mapped in _mapColumns)
+                    if (mapped.Value == column) val = mapped.Key;
             }
             else val = "<All Columns>";
             return val;

@@ -129,6 +129,7 @@ namespace TelsaRio.UI
                 // the old grid leaves without its log file: under Mono removing it changes its selection
                 _dataGridView.SelectionChanged -= new EventHandler(this.dataGridView_SelectionChanged);
                 tableLayoutPanel1.Controls.Remove(_dataGridView);
+                _dataGridView.Dispose();
                 _dataGridView = null;
             }
 
@@ -395,7 +396,7 @@ namespace TelsaRio.UI
                     {
                         if (_dataGridView.Rows.Count > 0)
                         {
-                            prevSelRowIndex = prevSelRowIndex <= _dataGridView.Rows.Count ? prevSelRowIndex : 0;
+                            prevSelRowIndex = prevSelRowIndex < _dataGridView.Rows.Count ? prevSelRowIndex : 0;
                             this.Selection.SelectRow(prevSelRowIndex, true);
                         }
                     }

@@ -103,7 +103,10 @@ namespace TelsaRio.UI
 
             tabTextRect.Offset(20, 3);
 
-            graphics.DrawString(text, Font, new SolidBrush(TabPages[index].ForeColor), tabTextRect, stringFormat);
+            using (var brush = new SolidBrush(TabPages[index].ForeColor))
+                graphics.DrawString(text, Font, brush, tabTextRect, stringFormat);
+            stringFormat.Dispose();
+            graphicsPath.Dispose();
         }
 
         protected override void OnDrawItem(DrawItemEventArgs e)
@@ -162,7 +165,7 @@ namespace TelsaRio.UI
         {
             if (!DesignMode)
             {
-                if (IsMouseOverCloseButton(e, SelectedIndex) && OnClose != null)
+                if (SelectedIndex != -1 && IsMouseOverCloseButton(e, SelectedIndex) && OnClose != null)
                 {
                     OnClose(this, new TabCloseEventArgs(SelectedIndex));
                     _lastCloseButtonTabIndex = -1;

@@ -19,6 +19,7 @@ namespace TelsaRio.UI
         public BellavexTabPageFormTools(ILogViewerFeatureFormController tabPageFormManager, BellavexTabPageUserControl userControl)
             : this(tabPageFormManager)
         {
+            SetUserControl(userControl);
         }
 
         protected override void OnFormClosed(System.Windows.Forms.FormClosedEventArgs e)

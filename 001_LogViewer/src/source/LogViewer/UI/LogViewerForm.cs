@@ -156,7 +156,10 @@ namespace TelsaRio.UI
         {
             if (bellavexTabControlTop.SelectedIndex != -1)
             {
-                bellavexTabControlTop.TabPages.Remove(bellavexTabControlTop.TabPages[bellavexTabControlTop.SelectedIndex]);
+                var bellavexTabPage = bellavexTabControlTop.TabPages[bellavexTabControlTop.SelectedIndex];
+                bellavexTabControlTop.TabPages.Remove(bellavexTabPage);
+                bellavexTabPage.Dispose();
+                LogFileClosing();
             }
         }
 

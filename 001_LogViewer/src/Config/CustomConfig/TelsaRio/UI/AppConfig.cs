@@ -273,8 +273,6 @@ namespace TelsaRio.UI
                     doc.XmlResolver = null;
                     doc.Load(fileToLoad);
 
-                    _logConfigList.Clear();
-
                     if ((node = doc.SelectSingleNode(_nodeConfig + "/" + _nodeLogFileConfigList)) != null)
                     {
                         foreach (XmlNode cNode in node)

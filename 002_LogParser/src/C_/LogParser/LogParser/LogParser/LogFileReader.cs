@@ -21,6 +21,9 @@ namespace Bellavex.LogParser
         // Limit the number of lines read from a file to make the file load quicker
         private int _previewCount = -1;
 
+        // the number of the next line a refresh reads: lines held back while a filter runs are not yet in the rows
+        private int _nextLineNumber;
+
         public LogFileReader(ILogFile logFile, string fileName, int previewCount)
         {
             _logFile = logFile;
@@ -139,6 +142,7 @@ namespace Bellavex.LogParser
             {
                 Cleanup();
                 OnOpeningEvent();
+                _nextLineNumber = 0;
 
                 var fi = new FileInfo(FileName);
                 if (fi.Exists)
@@ -256,7 +260,7 @@ namespace Bellavex.LogParser
 
             var lines = new List<Line>();
 
-            var lineNumber = _logFile.LogLines.RowCount;
+            var lineNumber = Math.Max(_logFile.LogLines.RowCount, _nextLineNumber);
             while (singleLine != null)
             {
                 var logLine = new Line(singleLine, lineNumber++);
@@ -265,6 +269,7 @@ namespace Bellavex.LogParser
                 singleLine = _reader.ReadLine();
                 refreshedDataAvailable = true;
             }
+            _nextLineNumber = lineNumber;
 
             OnRefreshedEvent(lines);
 

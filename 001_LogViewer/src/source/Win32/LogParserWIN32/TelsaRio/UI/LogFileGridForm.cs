@@ -237,6 +237,7 @@ namespace TelsaRio.UI
                 {
                     parserDefBeingEdited = null;
                 }
+                wizard.Dispose();
             }
             else if (dlgRes == DialogResult.No)
             {
@@ -247,10 +248,16 @@ namespace TelsaRio.UI
                 {
                     parserDefBeingEdited = null;
                 }
+                wizard.Dispose();
             }
             else if (dlgRes == DialogResult.Cancel)
             {
                 parserDefBeingEdited = null;
+            }
+
+            if (dlg != null)
+            {
+                dlg.Dispose();
             }
 
             using (new WaitCursor())

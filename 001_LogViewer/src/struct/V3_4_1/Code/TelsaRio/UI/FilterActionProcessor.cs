@@ -63,6 +63,7 @@ namespace TelsaRio.UI
             FilterForm dialog = new FilterForm(logFileGrid.GridCtrl.LogFile);
             if (DialogResult.OK == dialog.ShowDialog(Program.AppForm))
                 logFileGrid.GridCtrl.FilterApply(dialog.GetFilters);
+            dialog.Dispose();
         }
 
         public void SeverityButtonClick(ToolStripButton tsb, SeverityFilter.SeverityTypes type)

@@ -69,6 +69,7 @@ namespace TelsaRio.UI
 
             ManageFiltersForm dialog = new ManageFiltersForm(logFileGrid.LogFile);
             dialog.ShowDialog(Program.AppForm);
+            dialog.Dispose();
             AppConfig.Instance.AppPreferencesConfig.FiltersMRUUpdate();
             Program.AppForm.UpdateMenuFiltersMRU();
         }
