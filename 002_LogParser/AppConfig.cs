@@ -141,9 +141,9 @@ namespace Bellavex.LogParser
                     {
                         foreach (System.Xml.XmlNode node in nodeConfig)
                         {
-                            HighlightSet hilightSet = new HighlightSet();
-                            hilightSet.XmlRead(node);
-                            this.HighlightSets.HighlightsSetList.Add(hilightSet);
+                            HighlightSet highlightSet = new HighlightSet();
+                            highlightSet.XmlRead(node);
+                            this.HighlightSets.HighlightsSetList.Add(highlightSet);
                         }
                     }
                 }

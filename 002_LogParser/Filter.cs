@@ -111,14 +111,14 @@ namespace Bellavex.LogParser
         {
             try
             {
-                var anOrTypesx = 0;
-                var compareTypesx = 0;
+                var andOrType = 0;
+                var compareType = 0;
                 Column = XmlHelper.FirstChildValue(parentNode, NodeColumn, Column);
-                XmlHelper.FirstChildValue(parentNode, NodeCompare, ref compareTypesx);
-                XmlHelper.FirstChildValue(parentNode, NodeAndOr, ref anOrTypesx);
+                XmlHelper.FirstChildValue(parentNode, NodeCompare, ref compareType);
+                XmlHelper.FirstChildValue(parentNode, NodeAndOr, ref andOrType);
 
-                Compare = (CompareTypes)compareTypesx;
-                AndOr = (AndOrTypes)anOrTypesx;
+                Compare = (CompareTypes)compareType;
+                AndOr = (AndOrTypes)andOrType;
             }
             catch (Exception ex)
             {

@@ -125,17 +125,17 @@ namespace Bellavex.LogParser
         {
             // if this is a new date filter, make sure if an earlier one already exists - if so remove it
             FilterDate dateFilterToAdd = filterToAdd as FilterDate;
-            FilterDate dateFtlterToCheck = filterToCheck as FilterDate;
+            FilterDate dateFilterToCheck = filterToCheck as FilterDate;
 
-            if (dateFilterToAdd == null || dateFtlterToCheck == null)
+            if (dateFilterToAdd == null || dateFilterToCheck == null)
             {
                 // if one of the filters isn't a date to date compare, then not obsolete
                 return false;
             }
 
-            if (dateFtlterToCheck.IsObsolete(dateFilterToAdd))
+            if (dateFilterToCheck.IsObsolete(dateFilterToAdd))
             {
-                _filters.Remove(dateFtlterToCheck);
+                _filters.Remove(dateFilterToCheck);
                 return true;
             }
             return false;

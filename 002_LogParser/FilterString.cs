@@ -15,8 +15,8 @@ namespace Bellavex.LogParser
             IgnoreCase = true;
         }
 
-        public FilterString(int column, string value, CompareTypes compare, AndOrTypes groupBy, bool ignoreCase)
-            : base(column, compare, groupBy)
+        public FilterString(int column, string value, CompareTypes compare, AndOrTypes andOr, bool ignoreCase)
+            : base(column, compare, andOr)
         {
             Value = value;
             IgnoreCase = ignoreCase;

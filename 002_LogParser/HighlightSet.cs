@@ -53,10 +53,10 @@ namespace Bellavex.LogParser
         }
         public void ClearAll()
         {
-            foreach (Highlight trippleHighlight in _highlights)
+            foreach (Highlight highlight in _highlights)
             {
-                trippleHighlight.Text = "";
-                trippleHighlight.Column = "";
+                highlight.Text = "";
+                highlight.Column = "";
             }
         }
 
@@ -82,17 +82,17 @@ namespace Bellavex.LogParser
             if (!string.IsNullOrEmpty(value))
             {
                 Highlight newHighlight = null;
-                foreach (Highlight tripHightlight in _highlights)
+                foreach (Highlight highlight in _highlights)
                 {
-                    if (string.IsNullOrEmpty(tripHightlight.Text))
+                    if (string.IsNullOrEmpty(highlight.Text))
                     {
                         if (newHighlight == null)
                         {
-                            newHighlight = tripHightlight;
+                            newHighlight = highlight;
                         }
                         continue;
                     }
-                    if (string.Compare(tripHightlight.Text, value, true) == 0)
+                    if (string.Compare(highlight.Text, value, true) == 0)
                     {
                         dup = true;
                         break;
@@ -223,9 +223,9 @@ namespace Bellavex.LogParser
                 XmlHelper.AddNode(textWriter, NodeName, Name);
 
                 textWriter.WriteStartElement(NodeHighlights);
-                foreach (var trippleHighlight in _highlights)
+                foreach (var highlight in _highlights)
                 {
-                    trippleHighlight.XmlWrite(textWriter);
+                    highlight.XmlWrite(textWriter);
                 }
                 textWriter.WriteEndElement();
             }

@@ -48,8 +48,8 @@ namespace Bellavex.LogParser
                     string name;
                     if (ItemNameFromFileName(item, out name))
                     {
-                        var itemif = Restore(item);
-                        if (itemif != null)
+                        var restoredItem = Restore(item);
+                        if (restoredItem != null)
                             items.Add(name);
                     }
                 }

@@ -23,8 +23,8 @@ namespace Bellavex.LogParser
             var columnCount = _logLines.ParserDef.Columns.Columns.Count > 0 ? _logLines.ParserDef.Columns.Columns.Count : 1;
             for (var i = 0; i < columnCount; i++)
             {
-                var name = line.ColumnValue(_logLines, i);
-                if (StringHelper.Find(name, value, true, false))
+                var columnValue = line.ColumnValue(_logLines, i);
+                if (StringHelper.Find(columnValue, value, true, false))
                     return true;
             }
 

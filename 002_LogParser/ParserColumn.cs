@@ -243,21 +243,21 @@ namespace Bellavex.LogParser
         {
             try
             {
-                int errorTypeColumn = 0;
+                int columnType = 0;
 
                 if (nodeConfigCol != null)
                 {
                     DisplayName = XmlHelper.FirstChildValue(nodeConfigCol, NodeDisplayName, DisplayName);
-                    XmlHelper.FirstChildValue(nodeConfigCol, NodeColumnType, ref errorTypeColumn);
+                    XmlHelper.FirstChildValue(nodeConfigCol, NodeColumnType, ref columnType);
 
-                    if (errorTypeColumn == 7 || errorTypeColumn == 8) // bug fix from older versions
+                    if (columnType == (int) ColumnTypes.Obsolete_ProcessId || columnType == (int) ColumnTypes.Obsolete_ThreadId) // bug fix from older versions
                     {
                         // turn old process id and thread id into text fields
                         ColumnType = ColumnTypes.Text;
                     }
                     else
                     {
-                        ColumnType = (ColumnTypes) errorTypeColumn;
+                        ColumnType = (ColumnTypes) columnType;
                     }
                 }
             }

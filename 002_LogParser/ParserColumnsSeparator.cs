@@ -262,21 +262,21 @@ namespace Bellavex.LogParser
 
          for (int currentColumnIndex = 0; currentColumnIndex < _columns.Count && loopSep; currentColumnIndex++)
          {
-            var foundSepartorInTextString = true;
+            var foundSeparatorInTextString = true;
             do
             {
                if (colSepOffset != -1)
                {
-                  foundSepartorInTextString = this.LineColumnValuesFoundSeparator(line, ref arrayColOffsets,
+                  foundSeparatorInTextString = this.LineColumnValuesFoundSeparator(line, ref arrayColOffsets,
                      currentColumnIndex, ref colOffset, ref colSepOffset);
                }
                else
                {
-                  foundSepartorInTextString = false;
+                  foundSeparatorInTextString = false;
                   this.LineColumnValuesDidNotFindSeparator(line, ref arrayColOffsets, currentColumnIndex, ref colOffset);
                }
 
-               if (!foundSepartorInTextString &&
+               if (!foundSeparatorInTextString &&
                    (parserDef.DateTimeColumnIndex == currentColumnIndex || parserDef.DateColumnIndex == currentColumnIndex ||
                     parserDef.TimeColumnIndex == currentColumnIndex))
                {
@@ -284,7 +284,7 @@ namespace Bellavex.LogParser
                      arrayColOffsets[currentColumnIndex * 2 + 1]).Trim();
                   loopSep = this.ParseDateColumn(parserDef, currentColumnIndex, dateCol, ref dateTime, ref dateOnlyVal, ref timeOnlyVal);
                }
-            } while (loopSep && foundSepartorInTextString);
+            } while (loopSep && foundSeparatorInTextString);
          }
 
          if (loopSep)

@@ -72,7 +72,7 @@ namespace Bellavex.LogParser
             Columns = new List<ParserConverterColumn>();
         }
 
-        public virtual string ParerDefinitionString { get; } = string.Empty;
+        public virtual string ParserDefinitionString { get; } = string.Empty;
 
         public ParserConverterColumn Add(ParserColumn column)
         {

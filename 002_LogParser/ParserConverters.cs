@@ -123,7 +123,7 @@ namespace Bellavex.LogParser
 
             RemoveExtraColumns(columnData);
             AddAdditionalColumns(columnData);
-            SetCoumnInfo(columnData);
+            SetColumnInfo(columnData);
         }
 
         private void RemoveExtraColumns(string[] columnData)
@@ -146,7 +146,7 @@ namespace Bellavex.LogParser
             }
         }
 
-        private void SetCoumnInfo(string[] columnData)
+        private void SetColumnInfo(string[] columnData)
         {
             for (int x = 0; x < columnData.Count(); ++x)
             {
@@ -164,7 +164,7 @@ namespace Bellavex.LogParser
 
         public override void UpdateParserDefinition(IParserDefinition parserDef)
         {
-            parserDef.PatternString = this.ParerDefinitionString;
+            parserDef.PatternString = this.ParserDefinitionString;
             var colsPattern = parserDef.Columns as ParserColumnsPattern;
             colsPattern.CreateColumnsFromPattern(parserDef);
         }
@@ -173,7 +173,7 @@ namespace Bellavex.LogParser
 
     public class ParserConverterPatternLog4 : ParserConverterPattern
     {
-        public override string ParerDefinitionString
+        public override string ParserDefinitionString
         {
             get
             {
@@ -208,7 +208,7 @@ namespace Bellavex.LogParser
 
     public class ParserConverterPatternNLog : ParserConverterPattern
     {
-        public override string ParerDefinitionString
+        public override string ParserDefinitionString
         {
             get
             {

@@ -10,7 +10,7 @@ namespace Bellavex.LogParser
 
         private string _threadName = "";
         protected bool _shouldStop = false;
-        private int SLEEEP_TIME = 100;
+        private int SLEEP_TIME = 100;
         private int ABORT_RETRY_COUNT = 20;
         private Thread _threadWorker;
 
@@ -29,14 +29,14 @@ namespace Bellavex.LogParser
             for (int i = 0; _threadWorker.IsAlive && (i < AbortRetryCount); ++i)
             {
                 // Using sleep allows the worker thread to exit gracefully.
-                Thread.Sleep(SLEEEP_TIME);
+                Thread.Sleep(SLEEP_TIME);
             }
 
             if (_threadWorker.IsAlive)
             {
                 _threadWorker.Abort();
 
-                Thread.Sleep(SLEEEP_TIME);
+                Thread.Sleep(SLEEP_TIME);
             }
         }
 
