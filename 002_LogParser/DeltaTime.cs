@@ -26,14 +26,7 @@ namespace Bellavex.LogParser
             {
                 if (currentLineTime.Value.Ticks != previousLineTime.Value.Ticks)
                 {
-                    if (currentLineTime != null && (currentLineTime != null &&
-                                                    (currentLineTime != null && previousLineTime != null &&
-                                                     currentLineTime.Value != previousLineTime.Value)))
-                    {
-                        TimeSpan diff = new System.TimeSpan();
-                        diff = (TimeSpan)(currentLineTime - previousLineTime);
-                        deltaTime = diff.Ticks;
-                    }
+                    deltaTime = (currentLineTime.Value - previousLineTime.Value).Ticks;
                 }
             }
             return deltaTime;

@@ -37,8 +37,6 @@ namespace Bellavex.LogParser
             if (testValue == null)
                 return false;
 
-            var val = testValue.Value;
-
             if (GreaterOrEqual)
             {
                 if (testValue >= DateTime)
@@ -108,9 +106,9 @@ namespace Bellavex.LogParser
             try
             {
                 GreaterOrEqual = XmlHelper.FirstChildValue(parentNode, NodeGreaterOrEqual, GreaterOrEqual);
-                var timex = (long)0;
-                XmlHelper.FirstChildValue(parentNode, NodeDateTime, ref timex);
-                DateTime = new DateTime(timex);
+                long ticks = 0;
+                XmlHelper.FirstChildValue(parentNode, NodeDateTime, ref ticks);
+                DateTime = new DateTime(ticks);
                 base.XmlRead(parentNode);
             }
             catch (Exception ex)

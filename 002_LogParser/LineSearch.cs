@@ -65,22 +65,15 @@ namespace Bellavex.LogParser
         private int FindForward(int row, string value, bool ignoreCase, bool wholeWord, bool regularExpression,
             int adjustRow)
         {
-            var row1 = row + adjustRow;
-
-            var result = _logLines.ForwardLoopOverLinesUntilTrue(row1,
+            return _logLines.ForwardLoopOverLinesUntilTrue(row + adjustRow,
                 (Line line, ref bool abort) => line.Find(_logLines, value, wholeWord, ignoreCase, regularExpression));
-
-            return result;
         }
 
         private int FindReverse(int row, string value, bool ignoreCase, bool wholeWord, bool regularExpression,
             int adjustRow)
         {
-            var row1 = row - adjustRow;
-
-            var result = _logLines.ReverseLoopOverLinesUntilTrue(row1,
+            return _logLines.ReverseLoopOverLinesUntilTrue(row - adjustRow,
                 (Line line, ref bool abort) => line.Find(_logLines, value, wholeWord, ignoreCase, regularExpression));
-            return result;
         }
     }
 }

@@ -197,12 +197,9 @@ namespace Bellavex.LogParser
         {
             int previousLineIndex = -1;
 
-            var count = logLines.Count;
-            var index = lineIndex;
-
-            if (index > 0)
+            if (lineIndex > 0)
             {
-                previousLineIndex = index - 1;
+                previousLineIndex = lineIndex - 1;
             }
 
             return previousLineIndex;

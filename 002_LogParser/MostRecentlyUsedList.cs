@@ -48,7 +48,7 @@ namespace Bellavex.LogParser
 
             if (_list.Count >= MAX_MRU_ITEMS)
             {
-                _list.RemoveRange(10, _list.Count - MAX_MRU_ITEMS);
+                _list.RemoveRange(MAX_MRU_ITEMS, _list.Count - MAX_MRU_ITEMS);
             }
 
             NotifyListChanged();

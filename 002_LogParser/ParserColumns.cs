@@ -95,8 +95,7 @@ namespace Bellavex.LogParser
 
         public int GetNumberOfColumnsWithThisType(ParserColumn.ColumnTypes type)
         {
-            var count = _columns.Count(x => x.ColumnType == type);
-            return count;
+            return _columns.Count(x => x.ColumnType == type);
         }
 
         protected bool ParseDateColumn(int columnIndex, string dateString, string dateFormatString, IParserDefinition def, ref DateTime? dateTime)

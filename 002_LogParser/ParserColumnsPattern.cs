@@ -67,9 +67,7 @@ namespace Bellavex.LogParser
       /// <summary>Using the columns input, create the column objects needed for parsing each line.</summary>
       public void CreateColumnsFromPattern(IParserDefinition def)
       {
-         ParserColumnsPatternCreate pcp = new ParserColumnsPatternCreate(def);
-
-         _columns = pcp.CreateColumnList();
+         _columns = new ParserColumnsPatternCreate(def).CreateColumnList();
       }
 
       /// <summary>

@@ -29,9 +29,8 @@ namespace Bellavex.LogParser
         {
             FileInfo fileInfo = new FileInfo(filename);
 
-            string defaultParserDef = DefaultParserName; // dynamic default parser - should use for new a file
-
-            ParserDefinition parserDef = GetParserDefinition(defaultParserDef);
+            // dynamic default parser - should use for new a file
+            ParserDefinition parserDef = GetParserDefinition(DefaultParserName);
 
             if (parserDef == null)
             {

@@ -116,10 +116,9 @@ namespace Bellavex.LogParser
 
         private void ProcessFormatString(string format)
         {
-            string formatString = format;
-            for (int i = 0; i < formatString.Length; i++)
+            for (int i = 0; i < format.Length; i++)
             {
-                char nextChar = formatString[i];
+                char nextChar = format[i];
 
                 if (_insideCurlyBrace)
                 {

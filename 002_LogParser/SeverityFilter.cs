@@ -171,11 +171,10 @@ namespace Bellavex.LogParser
 
     protected bool Equals(SeverityFilter other)
     {
-      var same = other.SeverityType == SeverityType &&
+      return other.SeverityType == SeverityType &&
           other.Enabled == Enabled &&
           other.Text == Text &&
           other.ChartColor == ChartColor;
-      return same;
     }
 
     public override bool Equals(object obj)
