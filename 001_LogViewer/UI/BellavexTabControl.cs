@@ -49,9 +49,9 @@ namespace TelsaRio.UI
 
         private bool IsMouseOverCloseButton(MouseEventArgs e, int index)
         {
-            int c = 2;
+            int margin = 2;
             RectangleF r = GetTabRect(index);
-            r = new RectangleF(r.X + r.Width - (_pixelsFromRight + _pixelWidth + c), r.Top + _pixelsFromTop - c, _pixelWidth + c * 2, _pixelHeight + c * 2);
+            r = new RectangleF(r.X + r.Width - (_pixelsFromRight + _pixelWidth + margin), r.Top + _pixelsFromTop - margin, _pixelWidth + margin * 2, _pixelHeight + margin * 2);
             return r.Contains(new Point(e.X, e.Y));
         }
 
@@ -140,9 +140,9 @@ namespace TelsaRio.UI
                     {
                         if (oldIndex != x)
                         {
-                            Graphics graphics2 = CreateGraphics();
-                            DrawCloseButton(graphics2, GetTabRect(x), x == SelectedIndex, true);
-                            graphics2.Dispose();
+                            Graphics graphics = CreateGraphics();
+                            DrawCloseButton(graphics, GetTabRect(x), x == SelectedIndex, true);
+                            graphics.Dispose();
                         }
                         _lastCloseButtonTabIndex = x;
                         break;

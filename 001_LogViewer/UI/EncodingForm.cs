@@ -23,7 +23,7 @@ namespace TelsaRio.UI
             DialogLayout.Frame(this, "Encoding", 424, 100);
             comboBoxEncoding.Items.Add(Automatic);
             comboBoxEncoding.Items.AddRange(Encoding.GetEncodings().OrderBy(e => e.CodePage)
-                .Select(e => (object)new ComboEncodingItem { EncodingInfo = e }).ToArray());
+                .Select(e => new ComboEncodingItem { EncodingInfo = e }).ToArray());
             var current = AppConfig.Instance.AppPreferencesConfig.Encoding;
             comboBoxEncoding.SelectedItem = comboBoxEncoding.Items.OfType<ComboEncodingItem>()
                 .FirstOrDefault(item => string.Equals(item.EncodingInfo.Name, current, StringComparison.OrdinalIgnoreCase)) ?? (object)Automatic;

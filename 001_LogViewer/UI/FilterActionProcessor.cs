@@ -91,8 +91,7 @@ namespace TelsaRio.UI
                 {
 
 
-                    Filter.CompareTypes compareOp = Filter.CompareTypes.NotContains;
-                    newFilterSet.Remove(new FilterString(iColumn, sValue, compareOp, Filter.AndOrTypes.And, true));
+                    newFilterSet.Remove(new FilterString(iColumn, sValue, Filter.CompareTypes.NotContains, Filter.AndOrTypes.And, true));
                 }
             );
         }

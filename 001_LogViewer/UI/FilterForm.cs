@@ -48,8 +48,8 @@ namespace TelsaRio.UI
             EnableDisableControls();
 
             // Add the column names, and map them
-            tempCompare = dataGridView1.Columns["Column"] as DataGridViewComboBoxColumn;
-            tempCompare.Items.Add("<All Columns>"); _mapColumns.Add("<All Columns>", -1);
+            DataGridViewComboBoxColumn tempColumn = dataGridView1.Columns["Column"] as DataGridViewComboBoxColumn;
+            tempColumn.Items.Add("<All Columns>"); _mapColumns.Add("<All Columns>", -1);
 
             for (i = 0; i < _displayColumns.Count; i++)
             {
@@ -63,7 +63,7 @@ namespace TelsaRio.UI
                     val = disp + count.ToString();
                     count++;
                 }
-                tempCompare.Items.Add(val); _mapColumns.Add(val, i);
+                tempColumn.Items.Add(val); _mapColumns.Add(val, i);
             }
 
             AddDateFilters();
@@ -148,7 +148,7 @@ namespace TelsaRio.UI
                     int newIdx = dataGridView1.Rows.Add(1);
                     dataGridView1.Rows[newIdx].Cells["AndOr"].Value = FilterTypeString(f.AndOr);
                     dataGridView1.Rows[newIdx].Cells["Compare"].Value = FilterTypeString(f.Compare);
-                    dataGridView1.Rows[newIdx].Cells["Column"].Value = ColumnString(((Filter)fs).Column);
+                    dataGridView1.Rows[newIdx].Cells["Column"].Value = ColumnString(fs.Column);
                     dataGridView1.Rows[newIdx].Cells["CompareCase"].Value = !fs.IgnoreCase;
                     dataGridView1.Rows[newIdx].Cells["Value"].Value = fs.Value;
                     newIdx++;

@@ -118,7 +118,7 @@ namespace TelsaRio.UI
 
         private void textBoxFind_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 13)
+            if (e.KeyValue == (int)Keys.Enter)
             {
                 this.FindNext(true);
             }

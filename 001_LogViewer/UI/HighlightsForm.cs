@@ -26,7 +26,7 @@ namespace TelsaRio.UI
             var column = new DataGridViewComboBoxColumn { Name = "Column", HeaderText = "Column", Width = 150 };
             column.Items.Add(AnyColumn);
             column.Items.AddRange(logFile.LogLines.ParserDef.Columns.GetDisplayColumns()
-                .Select(c => (object)c.DisplayName).Where(name => !string.IsNullOrEmpty((string)name)).Distinct().ToArray());
+                .Select(c => c.DisplayName).Where(name => !string.IsNullOrEmpty(name)).Distinct().ToArray());
             gridHighlights.Columns.Add("Text", "Text");
             gridHighlights.Columns[0].Width = 250;
             gridHighlights.Columns.Add(column);

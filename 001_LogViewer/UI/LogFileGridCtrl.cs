@@ -310,7 +310,7 @@ namespace TelsaRio.UI
                 int index = HighlightColumnIndex(cols, h);
                 if (!String.IsNullOrEmpty(h.Text) && _logFile.LogLines.Search.FindString(rowIndex, h.Text, index))
                 {
-                    rowColor = Color.FromArgb((int)h.A, (int)h.R, (int)h.G, (int)h.B);
+                    rowColor = Color.FromArgb(h.A, h.R, h.G, h.B);
                     highLightFound = true;
                     break;
                 }
@@ -865,7 +865,7 @@ namespace TelsaRio.UI
                     }
                     else if (ix == iCount - 1)
                     {
-                        if (cols[ix].Width == _cellSizeTracker.LastColidthAutosize)
+                        if (cols[ix].Width == _cellSizeTracker.LastColWidthAutosize)
                         {
                             colInfo.Add(new PrintColumnInfo() { Width = _cellSizeTracker.LastColWidthCalc, Index = cols[ix].Index, HeaderText = cols[ix].HeaderText, CalcWidth = false });
                         }
@@ -969,8 +969,6 @@ namespace TelsaRio.UI
         {
             using (new WaitCursor())
             {
-                int iCountPrior = _logFile.LogLines.Bookmarks.Count;
-
                 foreach (DataGridViewRow row in Selection.SelectedRows)
                 {
                     _logFile.LogLines.Bookmarks.ToggleOnRowNumber(row.Index);
@@ -1076,7 +1074,7 @@ namespace TelsaRio.UI
                                         sbCopyData.Append(line.FilteredMultiLines(LogFile.LogLines, -1));
                                     }
                                 }
-                                Clipboard.SetData(DataFormats.Text, (Object)sbCopyData.ToString());
+                                Clipboard.SetData(DataFormats.Text, sbCopyData.ToString());
                             }
                         }
                     }
@@ -1249,13 +1247,13 @@ namespace TelsaRio.UI
         private void tsmiHighlightColumnAllForm_Click(object sender, EventArgs e)
         {
             HighlightColumn(sender, e, false);
-            Program.AppForm.DisplayHightlightForm();
+            Program.AppForm.DisplayHighlightForm();
         }
 
         private void tsmiHighlightColumnCurrentForm_Click(object sender, EventArgs e)
         {
             HighlightColumn(sender, e, true);
-            Program.AppForm.DisplayHightlightForm();
+            Program.AppForm.DisplayHighlightForm();
         }
 
         private void HighlightColumn(object sender, EventArgs e, bool currentColumn)
@@ -1272,7 +1270,7 @@ namespace TelsaRio.UI
                     if (_gridHitTest.ColumnIndex - ColOffsetFirstData >= 0)
                     {
                         string value = "";
-                        bool modError = false;
+                        bool highlightAdded = false;
                         if (Selection.SelectedRows.Count > 0)
                         {
                             List<ParserColumn> displayColumns = _logFile.LogLines.ParserDef.Columns.GetDisplayColumns();
@@ -1286,11 +1284,11 @@ namespace TelsaRio.UI
 
                                 if (AppConfig.Instance.AppPreferencesConfig.HighlightSetActive.AddHighlight(value, colHighlight))
                                 {
-                                    modError = true;
+                                    highlightAdded = true;
                                 }
                             }
                             // refresh the whole grid if a highlight was added
-                            if (modError)
+                            if (highlightAdded)
                             {
                                 this.Refresh();
                             }

@@ -63,7 +63,7 @@ namespace TelsaRio.UI
 
         public int RowHeight { get; private set; }
         public int LastColWidthCalc { get; private set;  }
-        public int LastColidthAutosize { get; private set;  }
+        public int LastColWidthAutosize { get; private set;  }
 
         /// <summary>
         /// Make the column width track the appropriate to the change in column content
@@ -291,13 +291,13 @@ namespace TelsaRio.UI
 
             // Set the last column to fill and autosize it to get the extra space.
             _logFileGridCtrl.DataGridView.Columns[lastDisplayedColIndex].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            LastColidthAutosize = _logFileGridCtrl.DataGridView.Columns[lastDisplayedColIndex].Width;
+            LastColWidthAutosize = _logFileGridCtrl.DataGridView.Columns[lastDisplayedColIndex].Width;
 
             _logFileGridCtrl.DataGridView.Columns[lastDisplayedColIndex].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
             // Sometimes not all the columns can be shown if we show everything, except for the last
             // column. Use the larger of the two widths to get all colums always in view,
             _logFileGridCtrl.DataGridView.Columns[lastDisplayedColIndex].Width = 
-                LastColWidthCalc > LastColidthAutosize? LastColWidthCalc : LastColidthAutosize;
+                LastColWidthCalc > LastColWidthAutosize? LastColWidthCalc : LastColWidthAutosize;
         }
 
         private int LastDisplayedColIndex(ILogFile logFile)

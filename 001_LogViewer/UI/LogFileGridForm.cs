@@ -49,7 +49,7 @@ namespace TelsaRio.UI
             LogChartControl = Program.AppForm.GetNewChartControl(this, fileInfo.Name, fileSettings);
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void LogFileGridForm_Load(object sender, EventArgs e)
         {
             _logger.Trace("Form Load");
 
@@ -95,19 +95,19 @@ namespace TelsaRio.UI
 
                 if (_gridCtrl.LogFile.LogLines.RowCountFiltered > 0)
                 {
-                    string date1 = "";
-                    string date2 = "";
+                    string startDate = "";
+                    string endDate = "";
 
-                    _gridCtrl.LogFile.LogLines.DateRange(ref date1, ref date2);
+                    _gridCtrl.LogFile.LogLines.DateRange(ref startDate, ref endDate);
 
-                    text += date1;
-                    if (!string.IsNullOrEmpty(date1) && !string.IsNullOrEmpty(date2))
+                    text += startDate;
+                    if (!string.IsNullOrEmpty(startDate) && !string.IsNullOrEmpty(endDate))
                     {
-                        text += " - " + date2;
+                        text += " - " + endDate;
                     }
                     else
                     {
-                        text += date2;
+                        text += endDate;
                     }
                 }
 
@@ -414,7 +414,7 @@ namespace TelsaRio.UI
             this.ShowInTaskbar = false;
             this.Text = "Log";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.GridForm_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.LogFileGridForm_Load);
             this.panel1.ResumeLayout(false);
             this.ResumeLayout(false);
         }

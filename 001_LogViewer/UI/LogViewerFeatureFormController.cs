@@ -150,12 +150,12 @@ namespace TelsaRio.UI
 			bool exists = false;
 			foreach (BellavexTabPage tabPage in _tabControl.TabPages)
 			{
-				T textForm = tabPage.Form as T;
-				if (textForm != null)
+				T featureForm = tabPage.Form as T;
+				if (featureForm != null)
 				{
 					_tabControl.SelectedTab = tabPage;
 					exists = true;
-                    textForm.UpdateUserControl(true);
+                    featureForm.UpdateUserControl(true);
 					break;
 				}
 			}

@@ -211,10 +211,9 @@ namespace TelsaRio.UI
         protected virtual void OpenFilesOnAppStart()
         {
             bool filesOpened = false;
-            string[] args = _commndLineArgs;
-            if (args.Length > 0)
+            if (_commandLineArgs.Length > 0)
             {
-                foreach (string filename in args)
+                foreach (string filename in _commandLineArgs)
                 {
                     if (!string.IsNullOrEmpty(filename))
                     {
@@ -577,7 +576,7 @@ namespace TelsaRio.UI
             aboutForm.ShowDialog(Program.AppForm);
         }
 
-        public void DisplayHightlightForm()
+        public void DisplayHighlightForm()
         {
             LogFileGridForm form = ActiveLogFileGridForm;
             if (form == null)
@@ -593,12 +592,12 @@ namespace TelsaRio.UI
 
         private void tsmiHighlightsEdit_Click(object sender, EventArgs e)
         {
-            DisplayHightlightForm();
+            DisplayHighlightForm();
         }
 
         private void tsbHighlights_Click(object sender, EventArgs e)
         {
-            DisplayHightlightForm();
+            DisplayHighlightForm();
         }
 
         private void tsmiHighlightsClearAll_Click(object sender, EventArgs e)
@@ -792,12 +791,12 @@ namespace TelsaRio.UI
             ProcessFilterAction.SeverityButtonClick(tsbLevelTrace2, SeverityFilter.SeverityTypes.Trace2);
         }
 
-        private void tsbLevelUknown_Click(object sender, EventArgs e)
+        private void tsbLevelUnknown_Click(object sender, EventArgs e)
         {
             ProcessFilterAction.SeverityButtonClick(tsbLevelUnknown, SeverityFilter.SeverityTypes.Unknown);
         }
 
-        private void tsbLevelUknown2_Click(object sender, EventArgs e)
+        private void tsbLevelUnknown2_Click(object sender, EventArgs e)
         {
             ProcessFilterAction.SeverityButtonClick(tsbLevelUnknown2, SeverityFilter.SeverityTypes.Unknown2);
         }
@@ -1231,7 +1230,7 @@ namespace TelsaRio.UI
         #region Fields
 
         protected static NLog.Logger _logger = LogManager.GetCurrentClassLogger();
-        protected string[] _commndLineArgs;
+        protected string[] _commandLineArgs;
         protected ILogViewerFormPanel _logViewerFormPanel;
         private LogViewerTimer _appTimer = new LogViewerTimer();
 
@@ -1398,7 +1397,7 @@ namespace TelsaRio.UI
 
         public LogViewerForm(string[] args)
         {
-            _commndLineArgs = args;
+            _commandLineArgs = args;
             Program.AppForm = this;
             InitializeComponent();
             Text = ApplicationName;
@@ -1710,8 +1709,8 @@ namespace TelsaRio.UI
 
             for (int i = 0; i < bellavexTabControlTop.TabPages.Count; i++)
             {
-                var gtp = bellavexTabControlTop.TabPages[i] as BellavexTabPage;
-                var tsmi = menu.Items.Add(gtp.Text, Resources.LogViewer, toolStripFileSelectorMenuItem_Click);
+                var tabPage = bellavexTabControlTop.TabPages[i] as BellavexTabPage;
+                var tsmi = menu.Items.Add(tabPage.Text, Resources.LogViewer, toolStripFileSelectorMenuItem_Click);
                 tsmi.Tag = i;
             }
 
@@ -2525,7 +2524,7 @@ namespace TelsaRio.UI
             tsbLevelUnknown.Name = "tsbLevelUnknown";
             tsbLevelUnknown.Size = new Size(23, 22);
             tsbLevelUnknown.Text = "Unknown Lines";
-            tsbLevelUnknown.Click += new EventHandler(tsbLevelUknown_Click);
+            tsbLevelUnknown.Click += new EventHandler(tsbLevelUnknown_Click);
             //
             // tsbLevelUnknown2
             //
@@ -2536,7 +2535,7 @@ namespace TelsaRio.UI
             tsbLevelUnknown2.Name = "tsbLevelUnknown2";
             tsbLevelUnknown2.Size = new Size(23, 22);
             tsbLevelUnknown2.Text = "Unknown Lines 2";
-            tsbLevelUnknown2.Click += new EventHandler(tsbLevelUknown2_Click);
+            tsbLevelUnknown2.Click += new EventHandler(tsbLevelUnknown2_Click);
             //
             // tssFilter
             //

@@ -48,7 +48,7 @@ namespace TelsaRio.UI
         private void FillList()
         {
             listBoxFilterSets.Items.Clear();
-            listBoxFilterSets.Items.AddRange(FilterSets.FilterSetList.Select(set => (object)set.Name).ToArray());
+            listBoxFilterSets.Items.AddRange(FilterSets.FilterSetList.Select(set => set.Name).ToArray());
         }
 
         private void ButtonSave_Click(object sender, EventArgs e)

@@ -73,7 +73,7 @@ namespace TelsaRio.UI
             var type = new DataGridViewComboBoxColumn { Name = "Type", HeaderText = "Type", Width = 120 };
             type.Items.AddRange(new[] { ParserColumn.ColumnTypes.Text, ParserColumn.ColumnTypes.DateTime, ParserColumn.ColumnTypes.Date,
                 ParserColumn.ColumnTypes.Time, ParserColumn.ColumnTypes.Severity, ParserColumn.ColumnTypes.Message, ParserColumn.ColumnTypes.StackTrace }
-                .Select(t => (object)t.ToString()).ToArray());
+                .Select(t => t.ToString()).ToArray());
             gridColumns.Columns.Add("Name", "Name");
             gridColumns.Columns.Add(type);
             gridColumns.Columns.Add(new DataGridViewTextBoxColumn { Name = "Sample", HeaderText = "Line", ReadOnly = true, Width = 250 });

@@ -51,7 +51,7 @@ namespace TelsaRio.UI
         {
             var selected = listBoxParsers.SelectedItem;
             listBoxParsers.Items.Clear();
-            listBoxParsers.Items.AddRange(Parsers.Parsers.Select(p => (object)p.ParserName).ToArray());
+            listBoxParsers.Items.AddRange(Parsers.Parsers.Select(p => p.ParserName).ToArray());
             listBoxParsers.SelectedItem = selected;
             labelDefault.Text = "Default parser: " + (string.IsNullOrEmpty(Parsers.DefaultParserName) ? "(none)" : Parsers.DefaultParserName);
         }
