@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Bellavex.LogParser;
 using Xunit;
 
@@ -138,7 +140,14 @@ namespace TelsaRio.Tests
                     f.Refresh();
                 });
                 File.AppendAllLines(path, new[] { TestFiles.NLogLines[0] + " keep" });
+                // the filter thread notifies just before it ends: refresh again, as F5 or the tail timer does, until it has ended
+                var watch = Stopwatch.StartNew();
                 f.Refresh();
+                while (f.LogLines.RowCount < 20003 && watch.ElapsedMilliseconds < 10000)
+                {
+                    Thread.Sleep(10);
+                    f.Refresh();
+                }
                 Assert.Equal(20003, f.LogLines.RowCount);
                 Assert.Equal(10002, f.LogLines.RowCountFiltered);
                 Assert.Equal(20002, f.LogLines.GetLineNumberOfRow(10001));
