@@ -122,6 +122,8 @@ namespace TelsaRio.UI
                 if (bellavexTabPage != null)
                 {
                     _tabControl.Controls.Remove(bellavexTabPage);
+                    // Mono keeps the index of a removed selected page that was not the last, but does not show the page now at it
+                    _tabControl.SelectedTab?.Show();
                     bellavexTabPage.Form.Close();
                     _form = null;
 

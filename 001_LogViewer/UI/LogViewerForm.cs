@@ -158,6 +158,8 @@ namespace TelsaRio.UI
             {
                 var bellavexTabPage = bellavexTabControlTop.TabPages[bellavexTabControlTop.SelectedIndex];
                 bellavexTabControlTop.TabPages.Remove(bellavexTabPage);
+                // Mono keeps the index of a removed selected page that was not the last, but does not show the page now at it
+                bellavexTabControlTop.SelectedTab?.Show();
                 bellavexTabPage.Dispose();
                 LogFileClosing();
             }
@@ -1746,6 +1748,8 @@ namespace TelsaRio.UI
         {
             var bellavexTabPage = bellavexTabControlTop.TabPages[e.TabIndex] as BellavexTabPage;
             bellavexTabControlTop.TabPages.RemoveAt(e.TabIndex);
+            // Mono keeps the index of a removed selected page that was not the last, but does not show the page now at it
+            bellavexTabControlTop.SelectedTab?.Show();
             bellavexTabPage.Dispose();
             GC.Collect();
             LogFileClosing();

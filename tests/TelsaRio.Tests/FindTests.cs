@@ -65,6 +65,13 @@ namespace TelsaRio.Tests
                 var controller = viewer.Form.FeatureFormsManager[LogViewerFeatureFormsManager.Find];
                 viewer.Click("tsbViewFind");
                 Assert.True(controller.IsTabVisible());
+
+                // the tab's own close button (or a middle click on the tab) while it stands before the Line Properties tab, which shows
+                Viewer.ClickTab(viewer.BottomTabs, viewer.BottomTabs.SelectedIndex, MouseButtons.Middle);
+                Assert.False(controller.IsTabVisible());
+                Assert.True(viewer.BottomTabs.SelectedTab.Visible);
+                viewer.Click("tsmiViewFind");
+                Assert.True(controller.IsTabVisible());
                 var find = viewer.Form.FeatureFormsManager.FindFormUserControl;
 
                 Viewer.Field<Button>(find, "buttonPinUnpin").PerformClick();
@@ -90,13 +97,6 @@ namespace TelsaRio.Tests
                 Viewer.Field<Button>(find, "buttonClose").PerformClick();
                 Viewer.Pump();
                 Assert.False(controller.IsTabVisible());
-
-                // the tab's own close button (or a middle click on the tab)
-                viewer.Click("tsmiViewFind");
-                Viewer.ClickTab(viewer.BottomTabs, viewer.BottomTabs.SelectedIndex, MouseButtons.Middle);
-                Assert.False(controller.IsTabVisible());
-                viewer.Click("tsmiViewFind");
-                Assert.True(controller.IsTabVisible());
             }
         }
 

@@ -17,11 +17,14 @@ namespace TelsaRio.Tests
             var files = Enumerable.Range(0, 4).Select(i => TestFiles.Write("line " + i)).ToArray();
             using (var viewer = new Viewer(files))
             {
+                // the selected first file: the tab that takes its place shows its page
+                Viewer.ClickTab(viewer.TopTabs, 0);
                 viewer.Click("tsmiFileClose");
                 Assert.Equal(3, viewer.GridForms.Count);
+                Assert.True(viewer.TopTabs.SelectedTab.Visible);
                 Viewer.ClickTab(viewer.TopTabs, 1);
                 viewer.Click("tsmiWindowCloseAllButThis");
-                Assert.Equal(new[] { files[1] }, viewer.GridForms.Select(f => f.LogFile.FileName));
+                Assert.Equal(new[] { files[2] }, viewer.GridForms.Select(f => f.LogFile.FileName));
                 viewer.Click("tsmiWindowCloseAll");
                 Assert.Empty(viewer.GridForms);
                 // a click on the tabs' strip with no tab left
